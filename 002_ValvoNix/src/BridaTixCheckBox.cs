@@ -1,0 +1,329 @@
+using System.ComponentModel;
+using System.Drawing;
+using System.Windows.Forms;
+using System.Reflection;
+using System.Resources;
+
+namespace ValvoNix
+{
+/// <summary>
+/// Summary description for BridaTixCheckBox.
+/// </summary>
+public class BridaTixCheckBox : CheckBox
+{
+    #region Locals
+
+    //
+    // Variables for designer support.
+    //
+    private System.ComponentModel.Container components = null;
+
+    /// <summary> 
+    /// Clean up any resources being used.
+    /// </summary>
+    protected override void Dispose(bool disposing)
+    {
+        if (disposing)
+            {
+                try
+                    {
+                        if (components != null)
+                            components.Dispose();
+                    }
+                finally
+                    {
+                        base.Dispose(true);
+                    }
+            }
+        else
+            {
+                base.Dispose(false);
+            }
+    }
+
+    /// <summary>
+    /// Required method for Designer support - do not modify
+    /// the contents of this method with the code editor.
+    /// </summary>
+    private void InitializeComponent()
+    {
+    }
+    #endregion
+
+    //
+    // Constructors.
+    //
+    public BridaTixCheckBox(CheckBox moldFrom)
+    {
+        try
+            {
+                //
+                // Perform the mold.
+                //
+                Control parent = moldFrom.Parent;
+
+                parent.Controls.Remove(moldFrom);
+                parent.Controls.Add(this);
+
+                Location = moldFrom.Location;
+                Size = moldFrom.Size;
+                Anchor = moldFrom.Anchor;
+                Name = moldFrom.Name; 
+                Text = moldFrom.Text;
+                TextAlign = moldFrom.TextAlign;
+                Enabled = moldFrom.Enabled;
+                AutoSize = moldFrom.AutoSize;
+                Font = moldFrom.Font;
+                InitializeCustomComponent();
+            }
+        catch
+            {
+                Dispose(true);
+                throw;
+            }
+    }
+
+    public BridaTixCheckBox()
+    {
+        try 
+            {
+                //
+                // Do general initialization for class.
+                //
+                InitializeCustomComponent();
+            }
+        catch
+            {
+                Dispose(true);
+                throw;
+            }
+    }
+
+    //
+    // Non-virtual methods.
+    //
+    public void SetEnabledTextColor(int r, int g, int b, int a)
+    {
+        Color color = Color.FromArgb(a, r, g, b);
+        _enabledTextColor = color;
+    }
+
+    public void SetDisabledTextColor(int r, int g, int b, int a)
+    {
+        Color color = Color.FromArgb(a, r, g, b);
+        _disabledTextColor = color;
+    }
+
+    public void SetTextShadowColor(int r, int g, int b, int a)
+    {
+        Color color = Color.FromArgb(a, r, g, b);
+        _textShadowColor = color;
+    }
+
+    public void SetForeColor(int r, int g, int b, int a)
+    {
+        Color color = Color.FromArgb(a, r, g, b);
+        _foreColor = color;
+        makeImage();
+    }
+
+    public void SetBackColor(int r, int g, int b, int a)
+    {
+        Color color = Color.FromArgb(a, r, g, b);
+        _backColor = color;
+        makeImage();
+    }
+
+    private void InitializeCustomComponent()
+    {
+        // 
+        // This stops background from being drawn.
+        // 
+        SetStyle(ControlStyles.UserPaint, true);
+
+        //
+        // Set default colors.
+        //
+        Color enabledTextColor = Color.FromArgb(175, 175, 175);
+        _enabledTextColor = enabledTextColor;
+
+        Color disabledTextColor = Color.FromArgb(36, 36, 36);
+        _disabledTextColor = disabledTextColor;
+
+        Color textShadowColor = Color.FromArgb(0, 0, 0);
+        _textShadowColor = textShadowColor;
+
+        Color foreColor = Color.FromArgb(78, 78, 78);
+        _foreColor = foreColor;
+
+        Color backColor = Color.FromArgb(78, 78, 78);
+        _backColor = backColor;
+
+        // 
+        // Draw enabled and disabled checkbox images.
+        // 
+        makeImage();
+    }
+
+    private void makeImage()
+    {    
+        ResourceManager resmanago = new ResourceManager(@"ValvoNix.BridaTixCheckBox", Assembly.GetExecutingAssembly());
+
+        Image shadow = (Image)resmanago.GetObject("BridaTixCheckBoxShadow");
+        Image background = (Image)resmanago.GetObject("BridaTixCheckBoxBackground");
+        Image canchus = (Image)resmanago.GetObject("BridaTixCheckBoxColorMask");
+        _checkMark = (Image)resmanago.GetObject("BridaTixCheckBoxCheckMark");
+
+        //
+        // Generate an image for the checkbox: background, foreground button none
+        //
+        // setup the area the image occupies  
+        //
+        Rectangle area = new Rectangle(0, 0, 14, 16);
+
+        //
+        // Find the color mask. Make it the label color and 
+        // transfer the pattern of the button to it.
+        //
+        Bitmap newColor = new Bitmap(14, 16);
+        Graphics gfx = Graphics.FromImage(newColor);
+        gfx.FillRectangle(new SolidBrush(_foreColor), area);
+        gfx.Dispose();
+
+        Bitmap newCanchus = new Bitmap(14, 16);
+        Graphics gfx2 = Graphics.FromImage(newCanchus);
+        gfx2.DrawImage(canchus, area);
+        gfx2.DrawImage(newColor, area);
+        gfx2.Dispose();
+
+        newColor.Dispose();
+
+        //
+        // Make the enabled checkbox image.
+        //
+        Bitmap newcheckboxEnabled = new Bitmap(14, 16);
+        _enabledImage = newcheckboxEnabled;
+        Graphics gfx3 = Graphics.FromImage(newcheckboxEnabled);
+        gfx3.DrawImage(shadow, area);
+        gfx3.DrawImage(newCanchus, area); 
+        gfx3.DrawImage(background, area);
+        gfx3.Dispose();
+        newCanchus.Dispose();
+
+        //
+        // Generate an image for the checkbox: background, foreground button none
+        //
+        // Fill a bitmap with the background color.
+        //
+        Bitmap dummy = new Bitmap(14, 16);
+        Graphics gfx4 = Graphics.FromImage(dummy);
+        Color col = _backColor;
+        gfx4.FillRectangle(new SolidBrush(col), area);
+        gfx4.Dispose();                           
+
+        Bitmap newCanchus2 = new Bitmap(14, 16);
+        Graphics gfx6 = Graphics.FromImage(newCanchus2);
+        gfx6.DrawImage(canchus, area);
+        gfx6.DrawImage(dummy, area);
+        gfx6.Dispose();
+        dummy.Dispose();
+
+        //
+        // Make the disabled checkbox image.
+        //
+        Bitmap newcheckboxDisabled = new Bitmap(14, 16);
+        _disabledImage = newcheckboxDisabled;
+        Graphics gfx5 = Graphics.FromImage(newcheckboxDisabled);
+        gfx5.DrawImage(shadow, area);
+        gfx5.DrawImage(newCanchus2, area);
+        gfx5.DrawImage(background, area);
+        gfx5.Dispose();
+        newCanchus2.Dispose();
+    }
+
+    //
+    // Non-designer imposed overrides.
+    //
+    #region OnPaint
+    protected override void OnPaint(PaintEventArgs e)
+        {
+            // Draw the background and the box first.
+            OnPaintBackground(e);
+
+            StringFormat drawFormat = new StringFormat();
+
+            Rectangle rect = this.ClientRectangle;
+            RectangleF rectF = rect;
+            rectF.X = rectF.X + 16;
+            rectF.Width = rect.Width - rectF.X;
+            
+            drawFormat.Alignment = StringAlignment.Near;
+            drawFormat.LineAlignment = StringAlignment.Center;
+
+            Color color = new Color();
+
+            if (!Enabled) {
+                color = _disabledTextColor; 
+            } else {
+                //
+                // Draw a drop shadow text to make it look nicer.
+                //
+                rectF.X = rectF.X + 1;
+                rectF.Y = rectF.Y + 1;
+                e.Graphics.DrawString(Text, Font, new SolidBrush(_textShadowColor), rectF, drawFormat);
+                //
+                // Place the text to be drawn over the top.
+                //
+                rectF.X = rectF.X - 1;
+                rectF.Y = rectF.Y - 1;
+                
+                color = _enabledTextColor;
+            }
+                
+            e.Graphics.DrawString(Text, Font, new SolidBrush(color), rectF, drawFormat);
+        }
+
+    protected override void OnPaintBackground(PaintEventArgs e)
+        {
+            e.Graphics.FillRectangle(new SolidBrush(_backColor), ClientRectangle);
+
+            //
+            // Draws the checkbox using designer-supplied images.
+            //
+
+            Rectangle theBox = this.ClientRectangle;
+
+            if (Enabled) {
+                theBox.Y = ClientRectangle.Y + (ClientRectangle.Height - _enabledImage.Size.Height) / 2;
+                theBox.Width = _enabledImage.Size.Width;
+                theBox.Height = _enabledImage.Size.Height;
+                e.Graphics.DrawImage(_enabledImage, theBox);
+                if (Checked) {
+                    e.Graphics.DrawImage(_checkMark, theBox);
+                }
+            } else {
+                theBox.Y = ClientRectangle.Y + (ClientRectangle.Height - _enabledImage.Size.Height) / 2;
+                theBox.Width = _disabledImage.Size.Width;
+                theBox.Height = _disabledImage.Size.Height;
+                e.Graphics.DrawImage(_disabledImage, theBox);
+                if (Checked) {
+                    e.Graphics.DrawImage(_checkMark, theBox);
+                }
+            }
+        }
+    #endregion
+
+
+    #region Locals 
+    private Bitmap _enabledImage;
+    private Bitmap _disabledImage;
+    private Image _checkMark;
+
+    private Color _enabledTextColor;
+    private Color _disabledTextColor;
+    private Color _textShadowColor;
+    private Color _foreColor;
+    private Color _backColor;
+    #endregion
+}
+}

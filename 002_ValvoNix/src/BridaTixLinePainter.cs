@@ -1,0 +1,33 @@
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace ValvoNix {
+  public class BridaTixLinePainter : BridaTixPainter {
+      // Points for the line...
+      private Point _startPoint;
+      private Point _endPoint;
+      private void releaseResources() {}
+      /* Lines: 
+         Use this signature to draw 
+      */
+      public override void draw(object sender, PaintEventArgs e) {
+        Rectangle rect = ((Control) sender).ClientRectangle;
+        rect.Width = rect.Width - 1;   // We do our size decrement because the inflated stuff isn’t working out for us...
+        rect.Height = rect.Height - 1;
+        
+        Pen framingPen = new Pen(PainterColor);
+        e.Graphics.DrawLine(framingPen, _startPoint, _endPoint);      
+      }
+      protected override void Dispose(bool disposing) {
+        if (disposing) {
+          try {
+            releaseResources();
+          } finally {
+            base.Dispose(true);
+          }
+        } else {
+          base.Dispose(false);
+        }
+      }
+    }
+}
