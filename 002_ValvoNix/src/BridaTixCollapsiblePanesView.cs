@@ -185,7 +185,7 @@ namespace ValvoNix {
       int newViewHeight = newFrame.Height;
       Control.ControlCollection controls = Controls;
       int count = controls.Count;
-      if (view.ExpandAnimationSpeed == BridaTixCollapsibleViewAnimationSpeed.INSTANTANEOUS) {
+      if (view.ExpandAnimationSpeed == AnimationSpeed.NoAnimation) {
         int heightChange = view.Height - newViewHeight;
         view.Height = newViewHeight;
         for (int index = 0; index < count; ++index) {
@@ -221,7 +221,7 @@ namespace ValvoNix {
       Control.ControlCollection controls = Controls;
       int count = controls.Count;
       int pixelAdjustment = (newViewHeight < view.Height) ? -24 : 24;
-      if (view.ExpandAnimationSpeed == BridaTixCollapsibleViewAnimationSpeed.INSTANTANEOUS) {
+      if (view.ExpandAnimationSpeed == AnimationSpeed.NoAnimation) {
         int heightChange = newViewHeight - view.Height;
         view.Height = newViewHeight;
         for (int index = 0; index < count; ++index) {

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 
 namespace ValvoNix {
   public class BridaTixFrameRectPainter : BridaTixPainter {
+    public BridaTixFrameRectPainter(Color painterColor) : base(painterColor) {}
     private void releaseResources() {}
     public override void draw(object sender, PaintEventArgs e) {
       Rectangle rect = ((Control) sender).ClientRectangle;

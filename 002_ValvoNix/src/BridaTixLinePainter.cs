@@ -6,6 +6,10 @@ namespace ValvoNix {
       // Points for the line...
       private Point _startPoint;
       private Point _endPoint;
+      public BridaTixLinePainter(Color painterColor, Point startPoint, Point endPoint) : base(painterColor) {
+        _startPoint = startPoint;
+        _endPoint = endPoint;
+      }
       private void releaseResources() {}
       /* Lines: 
          Use this signature to draw 

@@ -439,6 +439,11 @@ namespace ValvoNix
 		#endregion
 
 		#region constructors/destructors
+		public BridaTixToolbarPainter(Color painterColor, Color strokeColor)
+			: base(painterColor)
+		{
+			_strokeColor = strokeColor;
+		}
 		#endregion
 
 		#region drawers

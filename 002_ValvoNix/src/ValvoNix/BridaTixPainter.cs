@@ -6,6 +6,9 @@ namespace ValvoNix
 {
 public abstract class BridaTixPainter : IDisposable
 {
+	// the width of one device pixel, in the units the painted views are laid out in
+	public const double ONE_OVER_PREFS_PIXEL_RATIO = 1.0;
+
 	private Color painterColor;
 
 	protected BridaTixPainter(Color painterColor)

@@ -9,6 +9,11 @@ namespace ValvoNix
 	/// </summary>
 	public class BridaTixSpacerPainter : BridaTixPainter
 	{
+        public BridaTixSpacerPainter(Color painterColor)
+            : base(painterColor)
+        {
+        }
+
         void InitializeComponent()
         {
         }
