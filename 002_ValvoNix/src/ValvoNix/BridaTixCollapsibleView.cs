@@ -388,11 +388,13 @@ public class BridaTixCollapsibleView : Panel
 		}
 		else
 		{
+			// each step below resizes us while expanded, which OnSizeChanged records as the full size
+			Size expandedSize = _expandedSize;
 			if (_animationSpeed != AnimationSpeed.NoAnimation)
 			{
 				if (!this.DesignMode)
 				{
-					int endHeight = _expandedSize.Height - 24;
+					int endHeight = expandedSize.Height - 24;
 					if (this.Height < endHeight)
 					{
 						do
@@ -401,13 +403,13 @@ public class BridaTixCollapsibleView : Panel
 							this.Invalidate();
 							this.Update();
 							System.Threading.Thread.Sleep(_animationStepDelay);
-							endHeight = _expandedSize.Height - 24;
+							endHeight = expandedSize.Height - 24;
 						} while (this.Height < endHeight);
 					}
 				}
 			}
 
-			this.Height = _expandedSize.Height;
+			this.Height = expandedSize.Height;
 			this.Invalidate();
 			this.Update();
 			GC.Collect();
