@@ -28,6 +28,12 @@ namespace Program.Tests
             _form.Dispose();
         }
 
+        // a click on the label starts an edit
+        void Click()
+        {
+            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+        }
+
         // types into the editor, then moves the focus away from it
         void Edit(string text)
         {
@@ -39,7 +45,7 @@ namespace Program.Tests
         [Fact]
         public void EditEndsWhenEditorLosesFocus()
         {
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Application.DoEvents();
             Assert.False(_box.Visible);
             Assert.True(_box.Editor.Visible);
@@ -73,13 +79,13 @@ namespace Program.Tests
         public void NumbersOnlyRefusesTextThatIsNotANumber()
         {
             _box.NumbersOnly = true;
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("five");
             Assert.Equal("5", _box.Text);
             Assert.Equal(0, _changed);
             Assert.Equal(1, _ended);
 
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("65");
             Assert.Equal("65", _box.Text);
             Assert.Equal(1, _changed);
@@ -96,15 +102,15 @@ namespace Program.Tests
             Assert.Equal(9, _box.Maximum);
             _box.Limits = true;
 
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("12");
             Assert.Equal("9", _box.Text);
 
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("-3");
             Assert.Equal("2", _box.Text);
 
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("4");
             Assert.Equal("4", _box.Text);
             Assert.Equal(3, _changed);
@@ -114,14 +120,14 @@ namespace Program.Tests
         public void AbortEditingDiscardsTheEditOnce()
         {
             _box.abortEditing();
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             _box.abortEditing();
             Edit("8");
             Assert.Equal("5", _box.Text);
             Assert.Equal(0, _changed);
             Assert.Equal(1, _ended);
 
-            Call(_box, "OnMouseDown", Mouse(MouseButtons.Left, 2, 2));
+            Click();
             Edit("8");
             Assert.Equal("8", _box.Text);
         }

@@ -110,11 +110,9 @@ namespace Program.Tests
             using (Form form = ShownForm(_slider))
             {
                 Draw(_slider);
-                Call(_slider, "OnMouseDown", Mouse(MouseButtons.Left, 99, 7));
-                Call(_slider, "OnMouseUp", Mouse(MouseButtons.Left, 99, 7));
+                MouseClick(_slider, 99, 7);
                 Assert.Equal(100, _slider.Value);
-                Call(_slider, "OnMouseDown", Mouse(MouseButtons.Left, 1, 7));
-                Call(_slider, "OnMouseUp", Mouse(MouseButtons.Left, 1, 7));
+                MouseClick(_slider, 1, 7);
                 Assert.Equal(0, _slider.Value);
                 Assert.Equal(2, scrolls);
 
@@ -162,12 +160,10 @@ namespace Program.Tests
             using (Form form = ShownForm(bar))
             {
                 Draw(bar);
-                Call(bar, "OnMouseDown", Mouse(MouseButtons.Left, 7, 80));
-                Call(bar, "OnMouseUp", Mouse(MouseButtons.Left, 7, 80));
+                MouseClick(bar, 7, 80);
                 Assert.Equal(50, bar.Value);
                 Assert.Equal(31, bar.ThumbPosition);
-                Call(bar, "OnMouseDown", Mouse(MouseButtons.Left, 7, 10));
-                Call(bar, "OnMouseUp", Mouse(MouseButtons.Left, 7, 10));
+                MouseClick(bar, 7, 10);
                 Assert.Equal(0, bar.Value);
                 Assert.Equal(2, changes);
             }
@@ -211,11 +207,9 @@ namespace Program.Tests
             using (Form form = ShownForm(bar))
             {
                 Draw(bar);
-                Call(bar, "OnMouseDown", Mouse(MouseButtons.Left, 50, 7));
-                Call(bar, "OnMouseUp", Mouse(MouseButtons.Left, 50, 7));
+                MouseClick(bar, 50, 7);
                 Assert.Equal(10, bar.Value);
-                Call(bar, "OnMouseDown", Mouse(MouseButtons.Left, 5, 7));
-                Call(bar, "OnMouseUp", Mouse(MouseButtons.Left, 5, 7));
+                MouseClick(bar, 5, 7);
                 Assert.Equal(0, bar.Value);
                 bar.ThumbPosition = 200;
                 Assert.Equal(100, bar.Value);
