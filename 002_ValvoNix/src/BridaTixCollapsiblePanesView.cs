@@ -34,7 +34,7 @@ namespace ValvoNix {
         panel.Location = panelLocation;
         Height = bottomViewFrame.Top + bottomViewFrame.Height;
       }
-      ((BridaTixCollapsibleView) panel).RecalcFullHeight();
+      if (panel is BridaTixCollapsibleView) ((BridaTixCollapsibleView) panel).RecalcFullHeight();
 
       if (panel.GetType() == Type.GetType("ValvoNix.BridaTixCollapsibleView")) {
         ((BridaTixCollapsibleView) panel).AnimationDelegate +=  new BridaTixCollapsibleView.BridaTixCollapsibleViewAnimationHandler(animate);
@@ -73,7 +73,7 @@ namespace ValvoNix {
     public void expandAndScrollIntoViewPaneAtIndex(int index) {
         Control.ControlCollection controlCollection = Controls;
         if (index >= 0 && index < controlCollection.Count) {
-          BridaTixCollapsibleView view = (BridaTixCollapsibleView) controlCollection[index];
+          BridaTixCollapsibleView view = controlCollection[index] as BridaTixCollapsibleView;
           if (view != null) {            
             if (!view.Expanded) view.Expanded = true;
           }    
@@ -88,7 +88,7 @@ namespace ValvoNix {
     public void togglePaneAtIndex(int index) {
         Control.ControlCollection controlCollection = Controls;
         if (index >= 0 && index < controlCollection.Count) {
-          BridaTixCollapsibleView view = (BridaTixCollapsibleView) controlCollection[index];
+          BridaTixCollapsibleView view = controlCollection[index] as BridaTixCollapsibleView;
           if (view != null) {
             view.toggleState();
           }    
@@ -138,8 +138,8 @@ namespace ValvoNix {
       Panel                       returnView = null;
       
       for(int i = 0; i < numViews; ++i) {
-       view = (BridaTixCollapsibleView) collapsibleViewAtIndex(i);
-       if (view.Name.Equals(inName)) {
+       view = collapsibleViewAtIndex(i) as BridaTixCollapsibleView;
+       if (view != null && view.Name.Equals(inName)) {
         returnView = view;
          break;
        }

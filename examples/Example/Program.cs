@@ -47,7 +47,7 @@ namespace Example
             slider.MinimumChanged += volumeBox.bound_MinimumChanged;
             slider.MaximumChanged += volumeBox.bound_MaximumChanged;
             slider.ValueChanged += (sender, value) => volumeBox.SetText(((int)value).ToString(), true);
-            volumeBox.TextDidChange += delegate { slider.Value = int.Parse(volumeBox.Text); };
+            volumeBox.TextDidChange += delegate { slider.Value = (int)double.Parse(volumeBox.Text); };
             slider.SetRange(0, 100);
             new BridaTixGradientButton(play).Click += delegate { _result.Text = "Playing"; };
             new BridaTixOvalButton(pause) { Toggle = true, AltText = "Resume" };

@@ -294,10 +294,29 @@ namespace Program.Tests
                 button.SelectedIndex = 3;
                 Assert.Equal("Cyan", button.SelectedItemText);
                 Assert.False(button.ContextMenu.MenuItems[0].Checked);
+                button.RemoveAt(3);
+                Assert.Equal("Blue", button.SelectedItemText);
+                Assert.True(button.ContextMenu.MenuItems[2].Checked);
                 button.Clear();
                 Assert.Equal(0, button.Count);
                 Assert.Null(button.SelectedItem);
                 Assert.Null(button.SelectedItemText);
+                button.Add("White");
+                Assert.Equal("White", button.SelectedItemText);
+                Draw(button);
+            }
+        }
+
+        [Fact]
+        public void PopUpButtonMadeWithoutAMoldTakesItemsAndPaints()
+        {
+            BridaTixPopUpButton button = new BridaTixPopUpButton { Size = new Size(120, 21) };
+            using (Form form = ShownForm(button))
+            {
+                button.Add("Red");
+                Assert.Equal(1, button.Count);
+                Assert.Equal("Red", button.SelectedItemText);
+                Draw(button);
             }
         }
 
@@ -307,6 +326,7 @@ namespace Program.Tests
             using (Form form = ShownForm())
             {
                 BridaTixPopUpButton button = MoldedPopUp(form);
+                Assert.Equal(0, button.GetItemTag(0));
                 button.SetItemTag(0, 10);
                 button.SetItemTag(1, 20);
                 button.SetItemTag(2, 30);

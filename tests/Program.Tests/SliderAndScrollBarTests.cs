@@ -96,8 +96,10 @@ namespace Program.Tests
                 Assert.Equal(42, _slider.Value);
                 press(Keys.End);
                 Assert.Equal(0, _slider.Value);
+                Assert.Equal(0, _values[_values.Count - 1]);
                 press(Keys.Home);
                 Assert.Equal(100, _slider.Value);
+                Assert.Equal(100, _values[_values.Count - 1]);
                 Assert.False(press(Keys.A));
             }
         }
@@ -180,6 +182,23 @@ namespace Program.Tests
             Assert.Equal(100, bar.Value);
             bar.ThumbPosition = -4;
             Assert.Equal(0, bar.Value);
+
+            bar.Minimum = 20;
+            Assert.Equal(0, bar.ThumbPosition);
+            bar.ThumbPosition = 32;
+            Assert.Equal(60, bar.Value);
+            bar.ThumbPosition = 64;
+            Assert.Equal(100, bar.Value);
+        }
+
+        [Fact]
+        public void VerticalScrollBarTakesAZeroLargeChange()
+        {
+            BridaTixVScrollBar bar = new BridaTixVScrollBar { Height = 100, LargeChange = 0 };
+            using (Form form = ShownForm(bar))
+                Draw(bar);
+            bar.ThumbPosition = 47;
+            Assert.Equal(50, bar.Value);
         }
 
         [Fact]
@@ -215,6 +234,20 @@ namespace Program.Tests
                 Assert.Equal(100, bar.Value);
                 Assert.Equal(3, changes);
             }
+        }
+
+        [Fact]
+        public void HorizontalScrollBarKeepsItsValueAndThumbWithinAMovedRange()
+        {
+            BridaTixHScrollBar bar = new BridaTixHScrollBar { Width = 100 };
+            bar.Minimum = 20;
+            Assert.Equal(20, bar.Value);
+            bar.Value = 60;
+            Assert.Equal(41, bar.ThumbPosition);
+            bar.ThumbPosition = 82;
+            Assert.Equal(100, bar.Value);
+            bar.Maximum = 50;
+            Assert.Equal(50, bar.Value);
         }
     }
 }

@@ -42,6 +42,17 @@ namespace Program.Tests
 
                 content.Height = 500;
                 Assert.Equal(422, view.VerticalMaximum);
+
+                int resized = 0, moved = 0;
+                view.SizeChanged += delegate { resized++; };
+                view.LocationChanged += delegate { moved++; };
+                view.Size = new Size(120, 90);
+                view.Location = new Point(8, 8);
+                Assert.Equal(1, resized);
+                Assert.Equal(1, moved);
+
+                view.contentView = null;
+                Assert.Null(content.Parent);
             }
         }
 
@@ -120,6 +131,17 @@ namespace Program.Tests
                 view.toggleState();
                 Assert.Equal(120, view.Height);
             }
+
+            int resized = 0;
+            BridaTixCollapsibleView bare = new BridaTixCollapsibleView { Size = new Size(100, 60), ExpandAnimationSpeed = AnimationSpeed.NoAnimation };
+            bare.SizeChanged += delegate { resized++; };
+            bare.Enabled = false;
+            Assert.Equal(1, bare.Height);
+            Assert.False(((Control)bare).Enabled);
+            Assert.Equal(1, resized);
+            BridaTixCollapsibleHeaderView header = new BridaTixCollapsibleHeaderView();
+            header.Enabled = false;
+            Assert.False(((Control)header).Enabled);
         }
 
         [Theory]
@@ -182,6 +204,14 @@ namespace Program.Tests
                 Assert.Null(panes.appendCollapsibleViewFromForm(twoViews, false));
                 Assert.Equal(2, panes.numberOfPanes);
             }
+
+            Panel plain = new Panel { Height = 30 };
+            panes.appendPanel(plain);
+            Assert.Equal(102, plain.Top);
+            Assert.Null(panes.collapsibleViewWithName("third"));
+            panes.togglePaneAtIndex(2);
+            panes.expandAndScrollIntoViewPaneAtIndex(2);
+            Assert.Equal(30, plain.Height);
         }
 
         [Fact]

@@ -52,7 +52,8 @@ public class BridaTixCollapsibleHeaderView : BridaTixHeaderView
 		set
 		{
 			base.Enabled = value;
-			((BridaTixDisclosureTriangleControl)_disclosureControl).Enabled = value;
+			if (_disclosureControl != null)
+				((BridaTixDisclosureTriangleControl)_disclosureControl).Enabled = value;
 		}
 	}
 

@@ -76,7 +76,10 @@ public class BridaTixCollapsibleView : Panel
 			{
 				toggleState();
 			}
-			((BridaTixCollapsibleHeaderView)_header).Enabled = value;
+			if(_header != null)
+			{
+				((BridaTixCollapsibleHeaderView)_header).Enabled = value;
+			}
 			base.Enabled = value;
 		}
 	}
@@ -136,7 +139,7 @@ public class BridaTixCollapsibleView : Panel
 					}
 					else
 					{
-						if(_header.Height != 0)
+						if(_header != null && _header.Height != 0)
 						{
 							this.Height = _header.Height;
 						}
@@ -261,6 +264,7 @@ public class BridaTixCollapsibleView : Panel
 		}
 		this.Invalidate();
 		this.Update();
+		base.OnSizeChanged(e);
 	}
 
 	protected override void OnLocationChanged(EventArgs e)
@@ -434,7 +438,7 @@ public class BridaTixCollapsibleView : Panel
 	{
 		_isCollapsible = true;
 		_animationSpeed = AnimationSpeed.Medium;
-		_animationStepDelay = 5;
+		_animationStepDelay = 10;
 		_expanded = true;
 		_justMoved = false;
 		_mouseDown = false;

@@ -60,6 +60,11 @@ namespace ValvoNix
             {
                 // Set Mouse, Paint Enabled
                 SetStyle(ControlStyles.UserMouse | ControlStyles.UserPaint, true);
+
+                this.ContextMenu = new ContextMenu();
+                ResourceManager rm = new ResourceManager("ValvoNix.BridaTixPopUpButton", Assembly.GetExecutingAssembly());
+                _arrowImage = (Image)rm.GetObject("BridaTixPopupArrowDownDark");
+                _disabledArrowImage = (Image)rm.GetObject("BridaTixPopupArrowDisabled");
             }
             catch (Exception)
             {
@@ -74,6 +79,7 @@ namespace ValvoNix
         public void Clear()
         {
             ContextMenu.MenuItems.Clear();
+            SelectedIndex = 0;
         }
 
         /// <summary>
@@ -105,6 +111,8 @@ namespace ValvoNix
         public void RemoveAt(int index)
         {
             ContextMenu.MenuItems.RemoveAt(index);
+            if (_currentIndex >= Count)
+                SelectedIndex = Math.Max(Count - 1, 0);
         }
 
         public void SetItemTag(int index, int tag)
@@ -124,6 +132,9 @@ namespace ValvoNix
 
             MenuItem mItem = ContextMenu.MenuItems[index];
             if (mItem == null)
+                return 0;
+
+            if (mItem.Tag == null)
                 return 0;
 
             return (int)mItem.Tag;

@@ -89,6 +89,8 @@ namespace ValvoNix
 						"Minimum cannot be greater than Maximum.");
 
 				_minimum = value;
+				if (_value < _minimum)
+					this.Value = _minimum;
 				this.Invalidate();
 			}
 		}
@@ -103,6 +105,8 @@ namespace ValvoNix
 						"Maximum cannot be less than Minimum.");
 
 				_maximum = value;
+				if (_value > _maximum)
+					this.Value = _maximum;
 				this.Invalidate();
 			}
 		}
@@ -119,6 +123,7 @@ namespace ValvoNix
 				if (_value != value)
 				{
 					_value = value;
+					this.SyncThumbPositionWithLogicalValue();
 					this.Invalidate(
 						new System.Drawing.Rectangle(this.ThumbBarRectangle.X,
 						this.ThumbBarRectangle.Y,
@@ -175,7 +180,7 @@ namespace ValvoNix
 
 				if (diff > 0)
 				{
-					this.Value = (System.Int32)((System.Double)_thumbPosition /
+					this.Value = _minimum + (System.Int32)((System.Double)_thumbPosition /
 						(System.Double)domain * diff);
 				}
 				else
@@ -267,7 +272,7 @@ namespace ValvoNix
 			if (diff > 0)
 			{
 				_thumbPosition = (System.Int32)(PixelDomain *
-					((System.Double)_value / diff));
+					((System.Double)(_value - _minimum) / diff));
 			}
 			else
 			{
@@ -381,7 +386,7 @@ namespace ValvoNix
 				System.Double animationRange = ((System.Double)thumbWidth -
 					(System.Double)_minimum) + 1;
 
-				if (_largeChange >= thumbWidth)
+				if (_largeChange >= thumbWidth - _minimum)
 					thumbWidth = this.Width - 2;
 				else
 					thumbWidth = (System.Int32)((this.Width - 2) /
@@ -701,6 +706,12 @@ namespace ValvoNix
 				{
 					if (components != null)
 						components.Dispose();
+					if (_thumbTopLeftCap != null)
+						_thumbTopLeftCap.Dispose();
+					if (_thumbFill != null)
+						_thumbFill.Dispose();
+					if (_thumbBottomRightCap != null)
+						_thumbBottomRightCap.Dispose();
 				}
 				finally
 				{

@@ -438,10 +438,10 @@ namespace ValvoNix
                         Decrement(_largeChange);
                         break;
                     case Keys.End:
-                        floatValue = _minimum;
+                        Value = Minimum;
                         break;
                     case Keys.Home:
-                        floatValue = _maximum;
+                        Value = Maximum;
                         break;
                     case Keys.Left:
                     case Keys.Down:

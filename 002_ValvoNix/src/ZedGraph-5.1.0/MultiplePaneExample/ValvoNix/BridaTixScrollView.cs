@@ -133,15 +133,23 @@ namespace ValvoNix
 				if((object)value != (object)oldView)
 				{
 					if(oldView != null)
+					{
 						this.Controls.Remove(oldView);
+						oldView.SizeChanged -= new EventHandler(contentSizeChanged);
+						oldView.MouseWheel -= new MouseEventHandler(contentView_mouseWheel);
+						oldView.Click -= new EventHandler(contentView_click);
+					}
 					_contentView = value;
-					_contentView.SizeChanged += new EventHandler(contentSizeChanged);
-					_contentView.MouseWheel += new MouseEventHandler(contentView_mouseWheel);
-					_contentView.Click += new EventHandler(contentView_click);
-					// Offset the content view by a pixel so that the border can be drawn using
-					// the full provided width and height.
-					_contentView.Location = new System.Drawing.Point(1, 1);
-					this.Controls.Add(_contentView);
+					if(_contentView != null)
+					{
+						_contentView.SizeChanged += new EventHandler(contentSizeChanged);
+						_contentView.MouseWheel += new MouseEventHandler(contentView_mouseWheel);
+						_contentView.Click += new EventHandler(contentView_click);
+						// Offset the content view by a pixel so that the border can be drawn using
+						// the full provided width and height.
+						_contentView.Location = new System.Drawing.Point(1, 1);
+						this.Controls.Add(_contentView);
+					}
 					adjustScrollbars();
 					Invalidate();
 					Update();
@@ -157,12 +165,14 @@ namespace ValvoNix
 			_vScrollBar.Height = this.Height-2;
             _vScrollBar.LargeChange = this.Height - 2;
             adjustScrollbars();
+			base.OnSizeChanged(e);
 		}
 
 		protected override void OnLocationChanged(EventArgs e)
 		{
 			int vbarWidth = _vScrollBar.Width;
 			_vScrollBar.Location = new System.Drawing.Point((this.Width - vbarWidth)-1, 1);
+			base.OnLocationChanged(e);
 		}
 
 		protected override void OnScroll(ScrollEventArgs e)

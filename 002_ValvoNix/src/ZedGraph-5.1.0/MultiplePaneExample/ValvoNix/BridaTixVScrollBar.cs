@@ -187,7 +187,7 @@ namespace ValvoNix
 				range = _maximum - _minimum;
 				if (range > 0) 
 				{
-					Value = (int)(_thumbPosition/(double)domain * range);
+					Value = _minimum + (int)(_thumbPosition/(double)domain * range);
 				} 
 				else 
 				{
@@ -210,7 +210,7 @@ namespace ValvoNix
 
 			if (range > 0) 
 			{
-				_thumbPosition = (int) (PixelDomain * (_value/(double)range));
+				_thumbPosition = (int) (PixelDomain * ((_value - _minimum)/(double)range));
 			} 
 			else 
 			{
@@ -358,14 +358,14 @@ namespace ValvoNix
 				// Get the vertical distribution (range) and number of line steps
 				// Calculate the last thumb size
 				range				= _maximum - _minimum;				
-				pSize				= _pageSize;
+				pSize				= Math.Max(_pageSize, 1);
 				numThumbs			= range / pSize;
 				lineRemainder	= range - (pSize * numThumbs);
 				
 				thisThumbSize = (this.Height - 2) / (numThumbs + 1);
 				lastThumbSize = (this.Height - 2) / (numThumbs + 2);
 
-				thumbHeight = thisThumbSize - (int)(((float)lineRemainder / (float)_pageSize) * (float)lastThumbSize);
+				thumbHeight = thisThumbSize - (int)(((float)lineRemainder / (float)pSize) * (float)lastThumbSize);
 
 				if(_maximum == _minimum)
 				{
