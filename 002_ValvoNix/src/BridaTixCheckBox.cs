@@ -29,6 +29,10 @@ public class BridaTixCheckBox : CheckBox
                     {
                         if (components != null)
                             components.Dispose();
+                        if (_enabledImage != null)
+                            _enabledImage.Dispose();
+                        if (_disabledImage != null)
+                            _disabledImage.Dispose();
                     }
                 finally
                     {
@@ -187,7 +191,8 @@ public class BridaTixCheckBox : CheckBox
         //
         Bitmap newColor = new Bitmap(14, 16);
         Graphics gfx = Graphics.FromImage(newColor);
-        gfx.FillRectangle(new SolidBrush(_foreColor), area);
+        using (SolidBrush brush = new SolidBrush(_foreColor))
+            gfx.FillRectangle(brush, area);
         gfx.Dispose();
 
         Bitmap newCanchus = new Bitmap(14, 16);
@@ -202,6 +207,8 @@ public class BridaTixCheckBox : CheckBox
         // Make the enabled checkbox image.
         //
         Bitmap newcheckboxEnabled = new Bitmap(14, 16);
+        if (_enabledImage != null)
+            _enabledImage.Dispose();
         _enabledImage = newcheckboxEnabled;
         Graphics gfx3 = Graphics.FromImage(newcheckboxEnabled);
         gfx3.DrawImage(shadow, area);
@@ -218,7 +225,8 @@ public class BridaTixCheckBox : CheckBox
         Bitmap dummy = new Bitmap(14, 16);
         Graphics gfx4 = Graphics.FromImage(dummy);
         Color col = _backColor;
-        gfx4.FillRectangle(new SolidBrush(col), area);
+        using (SolidBrush brush = new SolidBrush(col))
+            gfx4.FillRectangle(brush, area);
         gfx4.Dispose();                           
 
         Bitmap newCanchus2 = new Bitmap(14, 16);
@@ -232,6 +240,8 @@ public class BridaTixCheckBox : CheckBox
         // Make the disabled checkbox image.
         //
         Bitmap newcheckboxDisabled = new Bitmap(14, 16);
+        if (_disabledImage != null)
+            _disabledImage.Dispose();
         _disabledImage = newcheckboxDisabled;
         Graphics gfx5 = Graphics.FromImage(newcheckboxDisabled);
         gfx5.DrawImage(shadow, area);
@@ -239,6 +249,9 @@ public class BridaTixCheckBox : CheckBox
         gfx5.DrawImage(background, area);
         gfx5.Dispose();
         newCanchus2.Dispose();
+        shadow.Dispose();
+        background.Dispose();
+        canchus.Dispose();
     }
 
     //
@@ -270,7 +283,8 @@ public class BridaTixCheckBox : CheckBox
                 //
                 rectF.X = rectF.X + 1;
                 rectF.Y = rectF.Y + 1;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(_textShadowColor), rectF, drawFormat);
+                using (SolidBrush brush = new SolidBrush(_textShadowColor))
+                    e.Graphics.DrawString(Text, Font, brush, rectF, drawFormat);
                 //
                 // Place the text to be drawn over the top.
                 //
@@ -280,12 +294,15 @@ public class BridaTixCheckBox : CheckBox
                 color = _enabledTextColor;
             }
                 
-            e.Graphics.DrawString(Text, Font, new SolidBrush(color), rectF, drawFormat);
+            using (SolidBrush brush = new SolidBrush(color))
+                e.Graphics.DrawString(Text, Font, brush, rectF, drawFormat);
+            drawFormat.Dispose();
         }
 
     protected override void OnPaintBackground(PaintEventArgs e)
         {
-            e.Graphics.FillRectangle(new SolidBrush(_backColor), ClientRectangle);
+            using (SolidBrush brush = new SolidBrush(_backColor))
+                e.Graphics.FillRectangle(brush, ClientRectangle);
 
             //
             // Draws the checkbox using designer-supplied images.

@@ -12,6 +12,7 @@ namespace ValvoNix {
 
       Pen framingPen = new Pen(PainterColor);
       e.Graphics.DrawRectangle(framingPen, rect);      
+      framingPen.Dispose();
     }
     
     protected override void Dispose(bool disposing) {

@@ -64,7 +64,9 @@ namespace ValvoNix {
 
       fieldRect = ClientRectangle;
       e.Graphics.DrawString(Text, Font, lightTextBrush, fieldRect, format);    
-      
+      lightTextBrush.Dispose();
+      darkTextBrush.Dispose();
+      format.Dispose();
     }
     
     protected override void OnPaintBackground(PaintEventArgs e) {
@@ -97,6 +99,7 @@ namespace ValvoNix {
       LinearGradientBrush fillGradient = new LinearGradientBrush(ClientRectangle, fillColor, centerColor, LinearGradientMode.Vertical);
       RectangleF fillRect = ClientRectangle;
       e.Graphics.FillRectangle(fillGradient, fillRect);
+      fillGradient.Dispose();
       
       Rectangle borderRect = ClientRectangle;
       borderRect.Height = borderRect.Height - 1;

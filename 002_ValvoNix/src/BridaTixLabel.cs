@@ -190,16 +190,20 @@ public class BridaTixLabel : Label
                 evilShadow.X = evilShadow.X + 1;
                 evilShadow.Y = evilShadow.Y + 1;
                 RectangleF evilShadowF = evilShadow;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(darkColor), evilShadowF, drawFormat);
+                using (SolidBrush brush = new SolidBrush(darkColor))
+                    e.Graphics.DrawString(Text, Font, brush, evilShadowF, drawFormat);
 
                 Color color = Color.FromArgb(175, 175, 175);
                 RectangleF rectF = ClientRectangle;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(color), rectF, drawFormat);
+                using (SolidBrush brush = new SolidBrush(color))
+                    e.Graphics.DrawString(Text, Font, brush, rectF, drawFormat);
             } else {
                 Color darkColor = Color.FromArgb(36, 36, 36);
                 RectangleF rectF = ClientRectangle;
-                e.Graphics.DrawString(Text, Font, new SolidBrush(darkColor), rectF, drawFormat);
+                using (SolidBrush brush = new SolidBrush(darkColor))
+                    e.Graphics.DrawString(Text, Font, brush, rectF, drawFormat);
             }
+            drawFormat.Dispose();
         }
     #endregion
 
@@ -239,6 +243,7 @@ public class BridaTixLabel : Label
         Graphics gfx = CreateGraphics();
         SizeF rect = gfx.MeasureString(Text, Font, Size.Width);
         Height = (int)System.Math.Round(rect.Height);
+        gfx.Dispose();
     }
     #endregion
 

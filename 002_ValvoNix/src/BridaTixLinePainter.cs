@@ -21,6 +21,7 @@ namespace ValvoNix {
         
         Pen framingPen = new Pen(PainterColor);
         e.Graphics.DrawLine(framingPen, _startPoint, _endPoint);      
+        framingPen.Dispose();
       }
       protected override void Dispose(bool disposing) {
         if (disposing) {

@@ -80,7 +80,8 @@ namespace ValvoNix {
         p2 = p1;
         p2.Y += knobRect.Height;
         Color color = Color.FromArgb(16, 16, 16);
-        e.Graphics.DrawLine(new Pen(color), p1, p2);
+        using (Pen pen = new Pen(color))
+          e.Graphics.DrawLine(pen, p1, p2);
         knobRect.X = knobRect.X + 6;
       } else if (Checked) {
         p1 = knobRect.Location;
@@ -88,7 +89,8 @@ namespace ValvoNix {
         p2 = p1;
         p2.Y += knobRect.Height;
         Color color = Color.FromArgb(16, 16, 16);
-        e.Graphics.DrawLine(new Pen(color), p1, p2);
+        using (Pen pen = new Pen(color))
+          e.Graphics.DrawLine(pen, p1, p2);
         knobRect.X = knobRect.X + 11;
       }
 
@@ -100,7 +102,8 @@ namespace ValvoNix {
       // If we’re disabled, we dim ourselves with a translucency
       if (!Enabled) {
         Color dim = Color.FromArgb(127, 36, 36, 26);
-        e.Graphics.FillRectangle(new SolidBrush(dim), knobRect);
+        using (SolidBrush brush = new SolidBrush(dim))
+          e.Graphics.FillRectangle(brush, knobRect);
       }
       
       String textToUse;
@@ -122,7 +125,8 @@ namespace ValvoNix {
         // bump the rectangle to show textual depth...
         textRect.X = textRect.X + 1;
         textRect.Y = textRect.Y + 1;
-        e.Graphics.DrawString(textToUse, Font, new SolidBrush(textColor), textRect, format);
+        using (SolidBrush brush = new SolidBrush(textColor))
+          e.Graphics.DrawString(textToUse, Font, brush, textRect, format);
         textRect.X = textRect.X - 1;
         textRect.Y = textRect.Y - 1;
         textColor = Color.FromArgb(175, 175, 175);
@@ -130,7 +134,9 @@ namespace ValvoNix {
         textColor = Color.FromArgb(36, 36, 36);
       }
 
-      e.Graphics.DrawString(textToUse, Font, new SolidBrush(textColor), textRect, format);    
+      using (SolidBrush brush = new SolidBrush(textColor))
+        e.Graphics.DrawString(textToUse, Font, brush, textRect, format);    
+      format.Dispose();
     }
   
     protected override void OnPaintBackground(PaintEventArgs e) {
@@ -139,7 +145,8 @@ namespace ValvoNix {
       
       // Phase 1:  Clear the background
       Color backgroundColor = Color.FromArgb(47, 47, 47);
-      e.Graphics.FillRectangle(new SolidBrush(backgroundColor), ClientRectangle);
+      using (SolidBrush brush = new SolidBrush(backgroundColor))
+        e.Graphics.FillRectangle(brush, ClientRectangle);
     
       // Phase 2:  Create the checkbox container ...
       RectangleF rectF = new RectangleF(0, 0, 21, 14);
@@ -150,6 +157,7 @@ namespace ValvoNix {
       Pen borderColor = new Pen(Color.FromArgb(37, 37, 37));
       Rectangle rect = new Rectangle((int) rectF.X, (int) rectF.Y, (int) rectF.Width, (int) rectF.Height);
       e.Graphics.DrawRectangle(borderColor, rect);    
+      borderColor.Dispose();
 
       point2 = new Point();
       point1 = new Point();
@@ -165,16 +173,20 @@ namespace ValvoNix {
         }
         point1 = new Point(rect.X, rect.Y);
         point2 = new Point(rect.X, point1.Y + rect.Height);
-        e.Graphics.DrawLine(new Pen(color2), point1, point2);
+        using (Pen pen = new Pen(color2))
+          e.Graphics.DrawLine(pen, point1, point2);
         point1 = point2;
         point2.X += rect.Width;
-        e.Graphics.DrawLine(new Pen(color), point1, point2);
+        using (Pen pen = new Pen(color))
+          e.Graphics.DrawLine(pen, point1, point2);
         point1 = point2;
         point2.Y -= rect.Height;
-        e.Graphics.DrawLine(new Pen(color), point1, point2);
+        using (Pen pen = new Pen(color))
+          e.Graphics.DrawLine(pen, point1, point2);
         point1 = point2;
         point2.X -= rect.Width;
-        e.Graphics.DrawLine(new Pen(color2), point1, point2);
+        using (Pen pen = new Pen(color2))
+          e.Graphics.DrawLine(pen, point1, point2);
         rect.Inflate(-1, -1);
       }
       
@@ -221,10 +233,12 @@ namespace ValvoNix {
     color2 = Color.FromArgb(160, 160, 160);
     LinearGradientBrush brush = new LinearGradientBrush(rect, color, color2, LinearGradientMode.Vertical);
     graphics.FillRectangle(brush, rect);
+    brush.Dispose();
     color3 = Color.FromArgb(160, 160, 160);
     color4 = Color.FromArgb(120, 120, 120);
     LinearGradientBrush brush2 = new LinearGradientBrush(rect3, color3, color4, LinearGradientMode.Vertical);
     graphics.FillRectangle(brush2, rect3);
+    brush2.Dispose();
     rect.X = rect.X + rect.Width;
     rect.Width = 1;
     rect3 = rect;
@@ -233,10 +247,12 @@ namespace ValvoNix {
     Color color6 = Color.FromArgb(110, 110, 110);
     LinearGradientBrush brush3 = new LinearGradientBrush(rect, color5, color6, LinearGradientMode.Vertical);
     graphics.FillRectangle(brush3, rect);
+    brush3.Dispose();
     Color color7 = Color.FromArgb(110, 110, 110);
     Color color8 = Color.FromArgb(92, 92, 92);
     LinearGradientBrush brush4 = new LinearGradientBrush(rect3, color7, color8, LinearGradientMode.Vertical);
     graphics.FillRectangle(brush4, rect3);
+    brush4.Dispose();
     if (graphics != null) graphics.Dispose();
     }
 
@@ -250,6 +266,7 @@ namespace ValvoNix {
       if (disposing) {
         try {
           disposeComponents();
+          if (_knobImage != null) _knobImage.Dispose();
         } finally {
           base.Dispose(true);
         }

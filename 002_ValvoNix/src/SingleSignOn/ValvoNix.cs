@@ -191,15 +191,19 @@ namespace ValvoNix
 
 			if (this.Enabled)
 			{
-            	e.Graphics.DrawString(Text, Font, new SolidBrush(shadowColor), shadowYou, stringStyle );
+            	using (SolidBrush brush = new SolidBrush(shadowColor))
+            		e.Graphics.DrawString(Text, Font, brush, shadowYou, stringStyle );
             	System.Drawing.Color foreColor = Color.FromArgb(brightness, brightness, brightness);
-            	e.Graphics.DrawString(Text, Font, new SolidBrush(foreColor), ClientRectangle, stringStyle);
+            	using (SolidBrush brush = new SolidBrush(foreColor))
+            		e.Graphics.DrawString(Text, Font, brush, ClientRectangle, stringStyle);
 			}
 			else
 			{
             	System.Drawing.Color foreColor = Color.FromArgb(36, 36, 36);
-            	e.Graphics.DrawString(Text, Font, new SolidBrush(foreColor), ClientRectangle, stringStyle);
+            	using (SolidBrush brush = new SolidBrush(foreColor))
+            		e.Graphics.DrawString(Text, Font, brush, ClientRectangle, stringStyle);
 			}
+			stringStyle.Dispose();
 		}
 
 		// fill the background with a fixed dark gray
@@ -207,7 +211,8 @@ namespace ValvoNix
 		{
 			Rectangle aRect = ClientRectangle;
 			Color aParentColor = Color.FromArgb(78, 78, 78);
-			e.Graphics.FillRectangle( new SolidBrush(aParentColor), aRect );
+			using (SolidBrush brush = new SolidBrush(aParentColor))
+				e.Graphics.FillRectangle( brush, aRect );
 		}
 
 		protected override void OnMouseDown(MouseEventArgs e)
@@ -400,9 +405,12 @@ namespace ValvoNix
 			System.Drawing.StringFormat stringStyle = new StringFormat();
 			stringStyle.Alignment = StringAlignment.Center;
 			stringStyle.LineAlignment = StringAlignment.Center;
-            e.Graphics.DrawString(this.Text, Font, new SolidBrush(shadowColor), shadowYou, stringStyle );
+            using (SolidBrush brush = new SolidBrush(shadowColor))
+                e.Graphics.DrawString(this.Text, Font, brush, shadowYou, stringStyle );
             System.Drawing.Color foreColor = Color.FromArgb(brightness, brightness, brightness);
-            e.Graphics.DrawString(this.Text, Font, new SolidBrush(foreColor), ClientRectangle, stringStyle);
+            using (SolidBrush brush = new SolidBrush(foreColor))
+                e.Graphics.DrawString(this.Text, Font, brush, ClientRectangle, stringStyle);
+            stringStyle.Dispose();
 		}
 		#endregion
 
@@ -456,10 +464,12 @@ namespace ValvoNix
 			Point panelRectLowerRight = new Point(panelRect.X + panelRect.Width, panelRect.Y + panelRect.Height);
 			Pen panelRectPen = new Pen(this._strokeColor);			
 			e.Graphics.DrawLine(panelRectPen, panelRectLowerLeft, panelRectLowerRight);
+			panelRectPen.Dispose();
 
 			panelRect.Height -= 1;
 			SolidBrush loHeaderBrush = new SolidBrush(PainterColor);
 			e.Graphics.FillRectangle(loHeaderBrush, panelRect);
+			loHeaderBrush.Dispose();
 		}
 		#endregion
 

@@ -15,6 +15,7 @@ public class BridaTixFillRectPainter : BridaTixPainter
 		Rectangle myFrame = ((Control)sender).ClientRectangle;
 		SolidBrush brush = new SolidBrush(PainterColor);
 		e.Graphics.FillRectangle(brush, myFrame);
+		brush.Dispose();
 	}
 
 

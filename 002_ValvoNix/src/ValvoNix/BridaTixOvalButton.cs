@@ -152,6 +152,8 @@ namespace ValvoNix
             int rectSize = this.ClientRectangle.Height - 1;
             Rectangle rect = new Rectangle(ClientRectangle.X, ClientRectangle.Y, rectSize, rectSize);
 
+            if (_path != null)
+                _path.Dispose();
             _path = new GraphicsPath();
 
             _path.AddArc(rect, 90, 180);
@@ -215,6 +217,9 @@ namespace ValvoNix
 
             RectangleF rectf = (RectangleF)this.ClientRectangle;
             e.Graphics.DrawString(thisString, this.Font, textBrush, rectf, sf);
+            textBrush.Dispose();
+            shadowBrush.Dispose();
+            sf.Dispose();
         }
 
         /// <summary>
@@ -224,7 +229,8 @@ namespace ValvoNix
         {
             int value;
             Color backColor = Color.FromArgb(78, 78, 78);
-            e.Graphics.FillRectangle(new SolidBrush(backColor), this.ClientRectangle);
+            using (SolidBrush brush = new SolidBrush(backColor))
+                e.Graphics.FillRectangle(brush, this.ClientRectangle);
 
             // Check If Mouse At Hot Zone
             Point loc = this.PointToClient(Control.MousePosition);
@@ -241,7 +247,8 @@ namespace ValvoNix
 
             Color curBackColor = Color.FromArgb(value, value, value);
             e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
-            e.Graphics.FillPath(new SolidBrush(curBackColor), _path);
+            using (SolidBrush brush = new SolidBrush(curBackColor))
+                e.Graphics.FillPath(brush, _path);
 
             if (this.FlatAppearance.BorderSize != 0)
                 e.Graphics.DrawPath(Pens.Black, _path);
@@ -269,6 +276,8 @@ namespace ValvoNix
                 try
                 {
                     DisposeComponents();
+                    if (_path != null)
+                        _path.Dispose();
                 }
                 finally
                 {

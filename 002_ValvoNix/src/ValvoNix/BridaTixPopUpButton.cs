@@ -322,8 +322,9 @@ namespace ValvoNix
                     Color foreColor = Color.FromArgb(0, 0, 0);
                     textRect.X++;
                     textRect.Y++;
-                    e.Graphics.DrawString(str, this.Font, new SolidBrush(foreColor),
-                        (RectangleF)textRect, sf);
+                    using (SolidBrush brush = new SolidBrush(foreColor))
+                        e.Graphics.DrawString(str, this.Font, brush,
+                            (RectangleF)textRect, sf);
 
                     textRect.X--;
                     textRect.Y--;
@@ -333,10 +334,13 @@ namespace ValvoNix
                 else
                 {
                     Color foreColor = Color.FromArgb(36, 36, 36);
-                    e.Graphics.DrawString(str, this.Font, new SolidBrush(foreColor),
-                        (RectangleF)textRect, sf);
+                    using (SolidBrush brush = new SolidBrush(foreColor))
+                        e.Graphics.DrawString(str, this.Font, brush,
+                            (RectangleF)textRect, sf);
                 }
             }
+            textBrush.Dispose();
+            sf.Dispose();
         }
 
         /// <summary>
@@ -346,6 +350,7 @@ namespace ValvoNix
         {
             SolidBrush backBrush = new SolidBrush(this.Parent.BackColor);
             e.Graphics.FillRectangle(backBrush, this.ClientRectangle);
+            backBrush.Dispose();
         }
 
         /// <summary>

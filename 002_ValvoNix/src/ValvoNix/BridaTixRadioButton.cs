@@ -189,22 +189,26 @@ namespace ValvoNix
                 // shadow
                 textRect.X++;
                 textRect.Y++;
-                e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(_textShadowColor),
-                    textRect, sf);
+                using (SolidBrush brush = new SolidBrush(_textShadowColor))
+                    e.Graphics.DrawString(this.Text, this.Font, brush,
+                        textRect, sf);
 
                 textRect.X--;
                 textRect.Y--;
                 foreColor = _enabledTextColor;
             }
 
-            e.Graphics.DrawString(this.Text, this.Font, new SolidBrush(foreColor),
-                textRect, sf);
+            using (SolidBrush brush = new SolidBrush(foreColor))
+                e.Graphics.DrawString(this.Text, this.Font, brush,
+                    textRect, sf);
+            sf.Dispose();
         }
 
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             /// fill background
-            e.Graphics.FillRectangle(new SolidBrush(_backColor), this.ClientRectangle);
+            using (SolidBrush brush = new SolidBrush(_backColor))
+                e.Graphics.FillRectangle(brush, this.ClientRectangle);
 
             /// draw image to show button icon
             Rectangle rect = this.ClientRectangle;
@@ -224,7 +228,7 @@ namespace ValvoNix
             else
             {
                 rect.Y = this.ClientRectangle.Y +
-                          (this.ClientRectangle.Height - _enabledImage.Size.Height) / 2;
+                          (this.ClientRectangle.Height - _disabledImage.Size.Height) / 2;
                 rect.Width = _disabledImage.Size.Width;
                 rect.Height = _disabledImage.Size.Height;
 
@@ -242,6 +246,10 @@ namespace ValvoNix
                 try
                 {
                     DisposeComponents();
+                    if (_enabledImage != null) _enabledImage.Dispose();
+                    if (_enabledOnImage != null) _enabledOnImage.Dispose();
+                    if (_disabledImage != null) _disabledImage.Dispose();
+                    if (_disabledOnImage != null) _disabledOnImage.Dispose();
                 }
                 finally
                 {

@@ -196,6 +196,7 @@ namespace ValvoNix
                 if (_minimum > _value)
                 {
                     _value = _minimum;
+                    OnValueChanged((double)this._value);
                 }
                 Invalidate();
                 OnMinimumChanged((double)this._minimum);
@@ -216,6 +217,7 @@ namespace ValvoNix
                 if (_maximum < _value)
                 {
                     _value = actual_value;
+                    OnValueChanged((double)this._value);
                 }
                 if (_maximum < _minimum)
                 {
@@ -330,6 +332,7 @@ namespace ValvoNix
         public void SetRange(int minValue, int maxValue)
         {
             float actual_value;
+            float old_value = _value;
             actual_value = (float)minValue;
             _minimum = actual_value;
             if (_minimum > _value)
@@ -347,6 +350,8 @@ namespace ValvoNix
                 _minimum = actual_value;
             }
             Invalidate();
+            if (old_value != _value)
+                OnValueChanged((double)this._value);
             OnMinimumChanged((double)_minimum);
             OnMaximumChanged((double)_maximum);
         }
@@ -370,6 +375,7 @@ namespace ValvoNix
             // Clean up any resources being used.
             if( components != null )
                 components.Dispose();
+            _borderPen.Dispose();
         }
         
         /// <summary>
@@ -403,6 +409,7 @@ namespace ValvoNix
         #region Overrides
         protected override void OnCreateControl()
         {
+            base.OnCreateControl();
         }
         
         protected override void OnLostFocus(EventArgs e)

@@ -23,14 +23,16 @@ namespace ValvoNix
             // Get the dimensions
             Rectangle bounds = ((System.Windows.Forms.Control)sender).ClientRectangle;
             
-            e.Graphics.FillRectangle(new SolidBrush(Color.Black), bounds);
+            using (SolidBrush backBrush = new SolidBrush(Color.Black))
+                e.Graphics.FillRectangle(backBrush, bounds);
             
             bounds.Height = bounds.Height - 1;
             bounds.Width = bounds.Width - 1;
             bounds = Rectangle.Inflate(bounds, -2, 0);
             
             // Draw the border
-            e.Graphics.DrawRectangle(new Pen(PainterColor), bounds);
+            using (Pen borderPen = new Pen(PainterColor))
+                e.Graphics.DrawRectangle(borderPen, bounds);
             
             // Draw the dots
             Point p1 = new Point(bounds.X, bounds.Y);
@@ -42,6 +44,7 @@ namespace ValvoNix
             {
                 pn = new Pen(this.PainterColor);
                 e.Graphics.DrawLine(pn, p1, p2);
+                pn.Dispose();
                 p1.X = p1.X + 3;
                 p2.X = p2.X + 3;
             }
