@@ -131,10 +131,7 @@ namespace ValvoNix
                 return 0;
 
             MenuItem mItem = ContextMenu.MenuItems[index];
-            if (mItem == null)
-                return 0;
-
-            if (mItem.Tag == null)
+            if (mItem == null || mItem.Tag == null)
                 return 0;
 
             return (int)mItem.Tag;
