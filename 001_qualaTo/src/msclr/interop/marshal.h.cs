@@ -53,7 +53,7 @@ namespace msclr.interop
 			sbyte* p = _ptr;
 			if (p != null)
 			{
-				Module1.aan(p);
+				Marshal.FreeHGlobal((IntPtr)p);
 			}
 		}
 
