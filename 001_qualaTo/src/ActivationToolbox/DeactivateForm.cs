@@ -35,7 +35,6 @@ namespace ActivationToolbox
                 InitializeComponent();
 
                 Assembly asm = Assembly.GetExecutingAssembly();
-                String name = asm.GetName().Name;
                 ResourceManager resManager = new ResourceManager("ActivationToolbox.Localizable.strings", asm);
                 
                 // Set the text
@@ -156,7 +155,6 @@ namespace ActivationToolbox
             if (DialogResult == DialogResult.OK)
             {
                 Assembly asm = Assembly.GetExecutingAssembly();
-                String name = asm.GetName().Name;
                 ResourceManager resManager = new ResourceManager("ActivationToolbox.Localizable.strings", asm);
 
                 if (MessageBox.Show(this, resManager.GetString("Deactivate_Confirm_Message"), "", MessageBoxButtons.YesNo) == DialogResult.No)

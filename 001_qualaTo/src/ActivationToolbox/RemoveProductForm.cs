@@ -37,7 +37,6 @@ namespace ActivationToolbox
 			InitializeComponent();
 
 			Assembly assem = Assembly.GetExecutingAssembly();
-			String theNamespace = assem.GetName().Name;
 			ResourceManager rm = new ResourceManager("ActivationToolbox.Localizable.strings", assem);
 			_explanationLabel.Text = rm.GetString("Permanently_Remove_Text");
 		}
@@ -166,7 +165,6 @@ namespace ActivationToolbox
 			if(DialogResult == DialogResult.OK)
 			{
 				Assembly assem = Assembly.GetExecutingAssembly();
-				String theNamespace = assem.GetName().Name;
 				ResourceManager rm = new ResourceManager("ActivationToolbox.Localizable.strings", assem);
 				if(MessageBox.Show(this, rm.GetString("Remove_Confirm_Message"),
 					"", MessageBoxButtons.YesNo) == DialogResult.No)
