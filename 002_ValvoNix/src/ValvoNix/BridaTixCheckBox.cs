@@ -171,12 +171,12 @@ public class BridaTixCheckBox : CheckBox
 
     private void makeImage()
     {    
-        ResourceManager resmanago = new ResourceManager(@"ValvoNix.BridaTixCheckBox", Assembly.GetExecutingAssembly());
+        ResourceManager resources = new ResourceManager(@"ValvoNix.BridaTixCheckBox", Assembly.GetExecutingAssembly());
 
-        Image shadow = (Image)resmanago.GetObject("BridaTixCheckBoxShadow");
-        Image background = (Image)resmanago.GetObject("BridaTixCheckBoxBackground");
-        Image canchus = (Image)resmanago.GetObject("BridaTixCheckBoxColorMask");
-        _checkMark = (Image)resmanago.GetObject("BridaTixCheckBoxCheckMark");
+        Image shadow = (Image)resources.GetObject("BridaTixCheckBoxShadow");
+        Image background = (Image)resources.GetObject("BridaTixCheckBoxBackground");
+        Image colorMask = (Image)resources.GetObject("BridaTixCheckBoxColorMask");
+        _checkMark = (Image)resources.GetObject("BridaTixCheckBoxCheckMark");
 
         //
         // Generate an image for the checkbox: background, foreground button none
@@ -195,9 +195,9 @@ public class BridaTixCheckBox : CheckBox
             gfx.FillRectangle(brush, area);
         gfx.Dispose();
 
-        Bitmap newCanchus = new Bitmap(14, 16);
-        Graphics gfx2 = Graphics.FromImage(newCanchus);
-        gfx2.DrawImage(canchus, area);
+        Bitmap newColorMask = new Bitmap(14, 16);
+        Graphics gfx2 = Graphics.FromImage(newColorMask);
+        gfx2.DrawImage(colorMask, area);
         gfx2.DrawImage(newColor, area);
         gfx2.Dispose();
 
@@ -212,29 +212,29 @@ public class BridaTixCheckBox : CheckBox
         _enabledImage = newcheckboxEnabled;
         Graphics gfx3 = Graphics.FromImage(newcheckboxEnabled);
         gfx3.DrawImage(shadow, area);
-        gfx3.DrawImage(newCanchus, area); 
+        gfx3.DrawImage(newColorMask, area); 
         gfx3.DrawImage(background, area);
         gfx3.Dispose();
-        newCanchus.Dispose();
+        newColorMask.Dispose();
 
         //
         // Generate an image for the checkbox: background, foreground button none
         //
         // Fill a bitmap with the background color.
         //
-        Bitmap dummy = new Bitmap(14, 16);
-        Graphics gfx4 = Graphics.FromImage(dummy);
+        Bitmap newBackColor = new Bitmap(14, 16);
+        Graphics gfx4 = Graphics.FromImage(newBackColor);
         Color col = _backColor;
         using (SolidBrush brush = new SolidBrush(col))
             gfx4.FillRectangle(brush, area);
         gfx4.Dispose();                           
 
-        Bitmap newCanchus2 = new Bitmap(14, 16);
-        Graphics gfx6 = Graphics.FromImage(newCanchus2);
-        gfx6.DrawImage(canchus, area);
-        gfx6.DrawImage(dummy, area);
+        Bitmap newColorMask2 = new Bitmap(14, 16);
+        Graphics gfx6 = Graphics.FromImage(newColorMask2);
+        gfx6.DrawImage(colorMask, area);
+        gfx6.DrawImage(newBackColor, area);
         gfx6.Dispose();
-        dummy.Dispose();
+        newBackColor.Dispose();
 
         //
         // Make the disabled checkbox image.
@@ -245,13 +245,13 @@ public class BridaTixCheckBox : CheckBox
         _disabledImage = newcheckboxDisabled;
         Graphics gfx5 = Graphics.FromImage(newcheckboxDisabled);
         gfx5.DrawImage(shadow, area);
-        gfx5.DrawImage(newCanchus2, area);
+        gfx5.DrawImage(newColorMask2, area);
         gfx5.DrawImage(background, area);
         gfx5.Dispose();
-        newCanchus2.Dispose();
+        newColorMask2.Dispose();
         shadow.Dispose();
         background.Dispose();
-        canchus.Dispose();
+        colorMask.Dispose();
     }
 
     //

@@ -99,11 +99,11 @@ namespace ValvoNix {
       The Animation delegate for the Collapsible views
     */
     public bool animate(Object sender, BridaTixCollapsibleView.BridaTixCollapsibleViewEventArgs e) {
-      bool                  expanding = (!e.ViewExpanded);
+      bool                  collapsing = (!e.ViewExpanded);
       Control               bottomView;
       Rectangle             animationRect = e.NewFrame;
 
-      if (expanding) {
+      if (collapsing) {
         collapseView((BridaTixCollapsibleView) sender, animationRect);
       } else {
         expandView((BridaTixCollapsibleView) sender, animationRect);

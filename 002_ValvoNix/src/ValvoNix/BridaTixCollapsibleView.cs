@@ -297,10 +297,10 @@ public class BridaTixCollapsibleView : Panel
 
 	private void controlAdded(object sender, ControlEventArgs e)
 	{
-		Type controltype = e.Control.GetType();
+		Type controlType = e.Control.GetType();
 		string typeAsString = e.Control.GetType().ToString();
 
-		if (controltype == Type.GetType("ValvoNix.BridaTixCollapsibleHeaderView"))
+		if (controlType == Type.GetType("ValvoNix.BridaTixCollapsibleHeaderView"))
 		{
 			_header = e.Control;
 			Point location = new Point(1,1);

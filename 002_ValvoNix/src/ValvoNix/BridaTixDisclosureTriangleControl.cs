@@ -36,12 +36,12 @@ public class BridaTixDisclosureTriangleControl : UserControl
 
 			_currentImage = _expandedImage;
 
-			Control temp = panel.Parent;
+			Control parent = panel.Parent;
 			// must add THIS to the parent, otherwise
 			// mouseup events are LOST...
 
-			temp.Controls.Remove(panel);
-			temp.Controls.Add(this);
+			parent.Controls.Remove(panel);
+			parent.Controls.Add(this);
 
 			this.Location = panel.Location;
 			base.Size = panel.Size;

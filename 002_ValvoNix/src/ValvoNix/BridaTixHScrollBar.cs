@@ -383,14 +383,14 @@ namespace ValvoNix
 
 				int thumbWidth = _maximum;
 
-				System.Double animationRange = ((System.Double)thumbWidth -
+				System.Double valueRange = ((System.Double)thumbWidth -
 					(System.Double)_minimum) + 1;
 
 				if (_largeChange >= thumbWidth - _minimum)
 					thumbWidth = this.Width - 2;
 				else
 					thumbWidth = (System.Int32)((this.Width - 2) /
-						(animationRange / (System.Double)_largeChange));
+						(valueRange / (System.Double)_largeChange));
 
 				thumbWidth = (thumbWidth >= 6 ? thumbWidth : 6);
 
@@ -744,8 +744,8 @@ namespace ValvoNix
 		{
 			ResourceManager rm;
 
-			Assembly ass = Assembly.GetExecutingAssembly();
-			rm = new ResourceManager("ValvoNix.BridaTixVScrollBar", ass);
+			Assembly assembly = Assembly.GetExecutingAssembly();
+			rm = new ResourceManager("ValvoNix.BridaTixVScrollBar", assembly);
 
 			_thumbTopLeftCap = (Image)rm.GetObject("ScrollerThumbHLeftCap");
 			_thumbFill = (Image)rm.GetObject("ScrollerThumbHFill");

@@ -36,8 +36,8 @@ public class BridaTixHeaderView : Panel
                     //
                     // Create a background painter.
                     //
-                    BridaTixFillRectPainter sloth = new BridaTixFillRectPainter(Color.FromArgb(47, 47, 47));
-                    Paint += new PaintEventHandler(sloth.draw);
+                    BridaTixFillRectPainter backgroundPainter = new BridaTixFillRectPainter(Color.FromArgb(47, 47, 47));
+                    Paint += new PaintEventHandler(backgroundPainter.draw);
      
                     ControlAdded += new ControlEventHandler(controlAdded);
                 }

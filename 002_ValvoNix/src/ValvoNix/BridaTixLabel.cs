@@ -186,12 +186,12 @@ public class BridaTixLabel : Label
 
             if (Enabled) {
                 Color darkColor = Color.FromArgb(0, 0, 0); 
-                Rectangle evilShadow = ClientRectangle;
-                evilShadow.X = evilShadow.X + 1;
-                evilShadow.Y = evilShadow.Y + 1;
-                RectangleF evilShadowF = evilShadow;
+                Rectangle shadowRect = ClientRectangle;
+                shadowRect.X = shadowRect.X + 1;
+                shadowRect.Y = shadowRect.Y + 1;
+                RectangleF shadowRectF = shadowRect;
                 using (SolidBrush brush = new SolidBrush(darkColor))
-                    e.Graphics.DrawString(Text, Font, brush, evilShadowF, drawFormat);
+                    e.Graphics.DrawString(Text, Font, brush, shadowRectF, drawFormat);
 
                 Color color = Color.FromArgb(175, 175, 175);
                 RectangleF rectF = ClientRectangle;

@@ -154,10 +154,10 @@ namespace ValvoNix {
       float halfVerticalDifference = (clientRect.Height - rectF.Height) * 0.5f;
       rectF.Y = clientRect.Y + halfVerticalDifference;
 
-      Pen borderColor = new Pen(Color.FromArgb(37, 37, 37));
+      Pen borderPen = new Pen(Color.FromArgb(37, 37, 37));
       Rectangle rect = new Rectangle((int) rectF.X, (int) rectF.Y, (int) rectF.Width, (int) rectF.Height);
-      e.Graphics.DrawRectangle(borderColor, rect);    
-      borderColor.Dispose();
+      e.Graphics.DrawRectangle(borderPen, rect);    
+      borderPen.Dispose();
 
       point2 = new Point();
       point1 = new Point();

@@ -155,10 +155,10 @@ namespace ValvoNix
                 if (mItem == null)
                     return 0;
 
-                int tIndex = 0;
+                int itemTag = 0;
                 if (mItem.Tag != null)
-                    tIndex = (int)mItem.Tag;
-                if (tIndex == tag)
+                    itemTag = (int)mItem.Tag;
+                if (itemTag == tag)
                     return i;
             }
             return -1;

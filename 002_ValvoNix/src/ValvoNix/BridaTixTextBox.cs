@@ -181,9 +181,9 @@ namespace ValvoNix
             else 
 				brightness = 255;
 
-			Rectangle shadowYou = ClientRectangle;
-			shadowYou.X += 1;
-			shadowYou.Y += 1;
+			Rectangle shadowRect = ClientRectangle;
+			shadowRect.X += 1;
+			shadowRect.Y += 1;
 			System.Drawing.Color shadowColor = Color.FromArgb(0, 0, 0);
 			System.Drawing.StringFormat stringStyle = new StringFormat();
 			stringStyle.Alignment = StringAlignment.Near;
@@ -192,7 +192,7 @@ namespace ValvoNix
 			if (this.Enabled)
 			{
             	using (SolidBrush brush = new SolidBrush(shadowColor))
-            		e.Graphics.DrawString(Text, Font, brush, shadowYou, stringStyle );
+            		e.Graphics.DrawString(Text, Font, brush, shadowRect, stringStyle );
             	System.Drawing.Color foreColor = Color.FromArgb(brightness, brightness, brightness);
             	using (SolidBrush brush = new SolidBrush(foreColor))
             		e.Graphics.DrawString(Text, Font, brush, ClientRectangle, stringStyle);
@@ -210,8 +210,8 @@ namespace ValvoNix
 		protected override void OnPaintBackground( PaintEventArgs e )
 		{
 			Rectangle aRect = ClientRectangle;
-			Color aParentColor = Color.FromArgb(78, 78, 78);
-			using (SolidBrush brush = new SolidBrush(aParentColor))
+			Color aBackColor = Color.FromArgb(78, 78, 78);
+			using (SolidBrush brush = new SolidBrush(aBackColor))
 				e.Graphics.FillRectangle( brush, aRect );
 		}
 
@@ -398,15 +398,15 @@ namespace ValvoNix
             else 
 				brightness = ImageIndex == 0 ? 175 : 255;
 
-			Rectangle shadowYou = ClientRectangle;
-			shadowYou.X += 1;
-			shadowYou.Y += 1;
+			Rectangle shadowRect = ClientRectangle;
+			shadowRect.X += 1;
+			shadowRect.Y += 1;
 			System.Drawing.Color shadowColor = Color.FromArgb(0, 0, 0);
 			System.Drawing.StringFormat stringStyle = new StringFormat();
 			stringStyle.Alignment = StringAlignment.Center;
 			stringStyle.LineAlignment = StringAlignment.Center;
             using (SolidBrush brush = new SolidBrush(shadowColor))
-                e.Graphics.DrawString(this.Text, Font, brush, shadowYou, stringStyle );
+                e.Graphics.DrawString(this.Text, Font, brush, shadowRect, stringStyle );
             System.Drawing.Color foreColor = Color.FromArgb(brightness, brightness, brightness);
             using (SolidBrush brush = new SolidBrush(foreColor))
                 e.Graphics.DrawString(this.Text, Font, brush, ClientRectangle, stringStyle);

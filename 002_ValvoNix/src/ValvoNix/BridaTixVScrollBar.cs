@@ -467,8 +467,8 @@ namespace ValvoNix
 
 		protected virtual void drawThumb(Graphics g,Rectangle r)
 		{
-			float x = r.Top;
-			float y = r.Left;
+			float y = r.Top;
+			float x = r.Left;
 			float w = r.Width;
 			float h;
 
@@ -478,37 +478,37 @@ namespace ValvoNix
 			SizeF size = _thumbTopLeftCap.Size;
 			if(size.Width < w)
 			{
-				y += (float)((w-size.Width)*0.5f);
+				x += (float)((w-size.Width)*0.5f);
 				w = size.Width;
 			}
 			h = size.Height;
-			RectangleF destRect = new RectangleF(y,x,w,h);
+			RectangleF destRect = new RectangleF(x,y,w,h);
 			g.DrawImage(_thumbTopLeftCap,destRect);
 
-			x += size.Height;
+			y += size.Height;
 			size = _thumbBottomRightCap.Size;
 			h = r.Height-h-(float)size.Height;
 			int i;
 			for(i=0;i<(int)h;i++)
 			{
-				RectangleF destRectM = new RectangleF(y,x+i,w,1);
+				RectangleF destRectM = new RectangleF(x,y+i,w,1);
 				g.DrawImage(_thumbFill,destRectM);
 			}
 
 
 			size = _thumbBottomRightCap.Size;
-			x = r.Top + r.Height;
-			x = x - size.Height;
-			y = r.Left;
+			y = r.Top + r.Height;
+			y = y - size.Height;
+			x = r.Left;
 			w = r.Width;
 			h = r.Height;
 			if(size.Width < w)
 			{
-				y += (float)((w-size.Width)*0.5f);
+				x += (float)((w-size.Width)*0.5f);
 				w = size.Width;
 			}
 			h = size.Height;
-			RectangleF destRect2 = new RectangleF(y,x,w,h);
+			RectangleF destRect2 = new RectangleF(x,y,w,h);
 			g.DrawImage(_thumbBottomRightCap,destRect2);
 		}
 
