@@ -237,10 +237,7 @@ public class BridaTixAutoSizeHierListView : TreeView
     protected virtual void HandleMouseDownEvent(object sender, MouseEventArgs e)
     {
         if (MouseButtons.Right == e.Button) {
-            TreeNode node;
-            Point point = e.Location;
-            node = GetNodeAt(point);
-            SelectedNode = node;
+            SelectedNode = GetNodeAt(e.Location);
         }
 
     }

@@ -108,33 +108,28 @@ public class BridaTixCheckBox : CheckBox
     //
     public void SetEnabledTextColor(int r, int g, int b, int a)
     {
-        Color color = Color.FromArgb(a, r, g, b);
-        _enabledTextColor = color;
+        _enabledTextColor = Color.FromArgb(a, r, g, b);
     }
 
     public void SetDisabledTextColor(int r, int g, int b, int a)
     {
-        Color color = Color.FromArgb(a, r, g, b);
-        _disabledTextColor = color;
+        _disabledTextColor = Color.FromArgb(a, r, g, b);
     }
 
     public void SetTextShadowColor(int r, int g, int b, int a)
     {
-        Color color = Color.FromArgb(a, r, g, b);
-        _textShadowColor = color;
+        _textShadowColor = Color.FromArgb(a, r, g, b);
     }
 
     public void SetForeColor(int r, int g, int b, int a)
     {
-        Color color = Color.FromArgb(a, r, g, b);
-        _foreColor = color;
+        _foreColor = Color.FromArgb(a, r, g, b);
         makeImage();
     }
 
     public void SetBackColor(int r, int g, int b, int a)
     {
-        Color color = Color.FromArgb(a, r, g, b);
-        _backColor = color;
+        _backColor = Color.FromArgb(a, r, g, b);
         makeImage();
     }
 
@@ -148,20 +143,11 @@ public class BridaTixCheckBox : CheckBox
         //
         // Set default colors.
         //
-        Color enabledTextColor = Color.FromArgb(175, 175, 175);
-        _enabledTextColor = enabledTextColor;
-
-        Color disabledTextColor = Color.FromArgb(36, 36, 36);
-        _disabledTextColor = disabledTextColor;
-
-        Color textShadowColor = Color.FromArgb(0, 0, 0);
-        _textShadowColor = textShadowColor;
-
-        Color foreColor = Color.FromArgb(78, 78, 78);
-        _foreColor = foreColor;
-
-        Color backColor = Color.FromArgb(78, 78, 78);
-        _backColor = backColor;
+        _enabledTextColor = Color.FromArgb(175, 175, 175);
+        _disabledTextColor = Color.FromArgb(36, 36, 36);
+        _textShadowColor = Color.FromArgb(0, 0, 0);
+        _foreColor = Color.FromArgb(78, 78, 78);
+        _backColor = Color.FromArgb(78, 78, 78);
 
         // 
         // Draw enabled and disabled checkbox images.
@@ -224,8 +210,7 @@ public class BridaTixCheckBox : CheckBox
         //
         Bitmap newBackColor = new Bitmap(14, 16);
         Graphics gfx4 = Graphics.FromImage(newBackColor);
-        Color col = _backColor;
-        using (SolidBrush brush = new SolidBrush(col))
+        using (SolidBrush brush = new SolidBrush(_backColor))
             gfx4.FillRectangle(brush, area);
         gfx4.Dispose();                           
 

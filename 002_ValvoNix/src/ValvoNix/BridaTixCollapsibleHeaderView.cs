@@ -94,12 +94,11 @@ public class BridaTixCollapsibleHeaderView : BridaTixHeaderView
 	protected override void controlAdded(object sender, ControlEventArgs e)
 	{
 		Type controlType = e.Control.GetType();
-		string controlName = e.Control.GetType().ToString();
 
 		if (controlType == Type.GetType("ValvoNix.BridaTixDisclosureTriangleControl"))
 		{
 			// save a reference to the disclosure triangle control...
-			_disclosureControl = (Control)e.Control;
+			_disclosureControl = e.Control;
 			_disclosureControl.Click += new EventHandler(disclosureControlClicked);
 		}
 		else

@@ -26,7 +26,7 @@ namespace ValvoNix {
       } else {
         Rectangle bottomViewFrame;
         bottomViewFrame = bottomSubview().Bounds;
-        bottomViewFrame.Y += bottomViewFrame.Height + ((int) ((double) BridaTixPainter.ONE_OVER_PREFS_PIXEL_RATIO));
+        bottomViewFrame.Y += bottomViewFrame.Height + (int) BridaTixPainter.ONE_OVER_PREFS_PIXEL_RATIO;
         panelSize = panel.Size;
         bottomViewFrame.Size = panelSize;
         Controls.Add(panel);
@@ -52,7 +52,6 @@ namespace ValvoNix {
       Panel panel = null;
       if (formControls.Count == 1) {
         Control control = formControls[0];
-        control.GetType().ToString();
         if (control.GetType() == Type.GetType("ValvoNix.BridaTixCollapsibleView")) {
           ((BridaTixCollapsibleView) control).IsCollapsible = isCollapsible;          
           appendPanel((BridaTixCollapsibleView) control);
@@ -225,7 +224,7 @@ namespace ValvoNix {
         int heightChange = newViewHeight - view.Height;
         view.Height = newViewHeight;
         for (int index = 0; index < count; ++index) {
-          Control view2 = (Control) controls[index];
+          Control view2 = controls[index];
           if (view2 != view && view2.Location.Y >= view.Location.Y) {
             view2.Location = new Point(view2.Location.X, view2.Location.Y + heightChange);
           }
@@ -246,7 +245,7 @@ namespace ValvoNix {
           }
           view.Height += delta;
           for (int index = 0; index < count; ++index) {
-            Control paneView = (Control) controls[index];
+            Control paneView = controls[index];
             if (paneView != view && paneView.Location.Y >= view.Location.Y) {
               paneView.Location = new Point(paneView.Location.X, paneView.Location.Y + delta);
             }

@@ -252,15 +252,13 @@ public class BridaTixCollapsibleView : Panel
 		if(this.DesignMode)
 		{
 			_fullHeight = this.Height;
-			Size tempExpandedSize = new Size(this.Width, this.Height);
-			_expandedSize = tempExpandedSize;
+			_expandedSize = new Size(this.Width, this.Height);
 		}
 
 		if (_expanded && (_fullHeight != this.Height))
 		{
 			_fullHeight = this.Height;
-			Size expandedSize = new Size(this.Width, this.Height);
-			_expandedSize = expandedSize;
+			_expandedSize = new Size(this.Width, this.Height);
 		}
 		this.Invalidate();
 		this.Update();
@@ -291,8 +289,7 @@ public class BridaTixCollapsibleView : Panel
 	public void RecalcFullHeight()
 	{
 		_fullHeight = this.Height;
-		Size expandedSize = this.Size;
-		_expandedSize = expandedSize;
+		_expandedSize = this.Size;
 	}
 
 	private void controlAdded(object sender, ControlEventArgs e)
@@ -303,8 +300,7 @@ public class BridaTixCollapsibleView : Panel
 		if (controlType == Type.GetType("ValvoNix.BridaTixCollapsibleHeaderView"))
 		{
 			_header = e.Control;
-			Point location = new Point(1,1);
-			_header.Location = location;
+			_header.Location = new Point(1,1);
 			_header.Width = this.ClientRectangle.Width - 2;
 			_header.Click += new EventHandler(headerClicked);
 		}

@@ -25,9 +25,6 @@ public class BridaTixDisclosureTriangleControl : UserControl
 			_mouseDown = false;
 
 			Assembly assembly = Assembly.GetExecutingAssembly();
-			AssemblyName assemblyName = assembly.GetName();
-			String assemblyHead = assemblyName.Name;
-
 			ResourceManager resources = new ResourceManager("ValvoNix.BridaTixDisclosureTriangleControl", assembly);
 			_collapsedImage = (Image)resources.GetObject("BridaTixDisclosureClosed");
 			_collapsedPressedImage = (Image)resources.GetObject("BridaTixDisclosureClosedPressed");
@@ -66,9 +63,6 @@ public class BridaTixDisclosureTriangleControl : UserControl
 			_mouseDown = false;
 
 			Assembly assembly = Assembly.GetExecutingAssembly();
-			AssemblyName assemblyName = assembly.GetName();
-			String assemblyHead = assemblyName.Name;
-
 			ResourceManager resources = new ResourceManager("ValvoNix.BridaTixDisclosureTriangleControl", assembly);
 			_collapsedImage = (Image)resources.GetObject("BridaTixDisclosureClosed");
 			_collapsedPressedImage = (Image)resources.GetObject("BridaTixDisclosureClosedPressed");

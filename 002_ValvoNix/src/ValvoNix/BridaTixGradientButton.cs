@@ -24,14 +24,10 @@ namespace ValvoNix {
         FlatStyle = mold.FlatStyle;
         FlatAppearance.BorderSize = mold.FlatAppearance.BorderSize;
 
-        Color borderColor = mold.FlatAppearance.BorderColor;
-        FlatAppearance.BorderColor = borderColor;        
-        Color checkedColor = mold.FlatAppearance.CheckedBackColor;
-        FlatAppearance.CheckedBackColor = checkedColor;
-        Color mouseDownColor = mold.FlatAppearance.MouseDownBackColor;
-        FlatAppearance.MouseDownBackColor = mouseDownColor;
-        Color mouseOverColor = mold.FlatAppearance.MouseOverBackColor;
-        FlatAppearance.MouseOverBackColor = mouseOverColor;
+        FlatAppearance.BorderColor = mold.FlatAppearance.BorderColor;
+        FlatAppearance.CheckedBackColor = mold.FlatAppearance.CheckedBackColor;
+        FlatAppearance.MouseDownBackColor = mold.FlatAppearance.MouseDownBackColor;
+        FlatAppearance.MouseOverBackColor = mold.FlatAppearance.MouseOverBackColor;
         DialogResult = mold.DialogResult;
       } // try 
       catch {
@@ -73,12 +69,10 @@ namespace ValvoNix {
       int color = 0;
       int borderColor = 0;
       bool pressed = false;
-      Point mousePosition = Control.MousePosition;
-      Point ourPoint = PointToClient(mousePosition);
+      Point ourPoint = PointToClient(Control.MousePosition);
 
       if (MouseButtons == MouseButtons.Left) {
-        Rectangle clientRect = ClientRectangle;
-        if (clientRect.Contains(ourPoint)) {
+        if (ClientRectangle.Contains(ourPoint)) {
           color = 109;
           borderColor = 79;
           pressed = true;

@@ -176,16 +176,16 @@ namespace ValvoNix
 				if (value > domain)
 					_thumbPosition = domain;
 
-				System.Double diff = (System.Double)_maximum - (System.Double)_minimum;
+				System.Double diff = (System.Double)_maximum - _minimum;
 
 				if (diff > 0)
 				{
 					this.Value = _minimum + (System.Int32)((System.Double)_thumbPosition /
-						(System.Double)domain * diff);
+						domain * diff);
 				}
 				else
 				{
-					this.Value = (System.Int32)_minimum;
+					this.Value = _minimum;
 				}
 			}
 		}
@@ -267,7 +267,7 @@ namespace ValvoNix
 
 		protected void SyncThumbPositionWithLogicalValue()
 		{
-			System.Double diff = (System.Double)_maximum - (System.Double)_minimum;
+			System.Double diff = (System.Double)_maximum - _minimum;
 
 			if (diff > 0)
 			{
@@ -350,10 +350,8 @@ namespace ValvoNix
 		{
 			get
 			{
-				System.Drawing.Rectangle result =  new System.Drawing.Rectangle(2,2,_thumbPosition,
+				return new System.Drawing.Rectangle(2,2,_thumbPosition,
 					this.Height - 4);
-
-				return result;
 			}
 		}
 
@@ -368,10 +366,8 @@ namespace ValvoNix
 
 				int width = rectClient.Right - 2 - (startPosition);
 
-				System.Drawing.Rectangle result = new Rectangle(startPosition,2,
+				return new Rectangle(startPosition,2,
 					width,this.Height - 4);
-
-				return result;
 			}
 		}
 
@@ -384,20 +380,18 @@ namespace ValvoNix
 				int thumbWidth = _maximum;
 
 				System.Double valueRange = ((System.Double)thumbWidth -
-					(System.Double)_minimum) + 1;
+					_minimum) + 1;
 
 				if (_largeChange >= thumbWidth - _minimum)
 					thumbWidth = this.Width - 2;
 				else
 					thumbWidth = (System.Int32)((this.Width - 2) /
-						(valueRange / (System.Double)_largeChange));
+						(valueRange / _largeChange));
 
 				thumbWidth = (thumbWidth >= 6 ? thumbWidth : 6);
 
-				System.Drawing.Rectangle result = new System.Drawing.Rectangle(this._thumbPosition + 1,
+				return new System.Drawing.Rectangle(this._thumbPosition + 1,
 					1,thumbWidth,rectClient.Height - 2);
-
-				return result;
 			}
 		}
 
@@ -405,10 +399,8 @@ namespace ValvoNix
 		{
 			get
 			{
-				System.Drawing.Rectangle result = new Rectangle(1,1,
+				return new Rectangle(1,1,
 					this.Width - 2,this.Height - 2);
-
-				return result;
 			}
 		}
 
@@ -457,9 +449,7 @@ namespace ValvoNix
 
 			int slotHeight = (rectUpArrow.Width + 3) * 2;
 
-			int thumbVisible = (this.Width - slotHeight >= 6 ? 1 : 0);
-
-			_thumbVisible = (thumbVisible != 0 ? true : false);
+			_thumbVisible = this.Width - slotHeight >= 6;
 		}
 
 		#endregion overridden methods
@@ -759,12 +749,12 @@ namespace ValvoNix
 			float w = r.Width;
 			float h = r.Height;
 
-			SizeF sf = (SizeF)_thumbTopLeftCap.Size;
+			SizeF sf = _thumbTopLeftCap.Size;
 
 	
 			if (sf.Height < h)
 			{
-				y = (float)((((double)h - (double)sf.Height) * 0.5) + y);
+				y = (float)((((double)h - sf.Height) * 0.5) + y);
 				h = sf.Height;
 			}
 
@@ -774,31 +764,30 @@ namespace ValvoNix
 
 			g.DrawImage(_thumbTopLeftCap,rf);
 
-			x += (float)sf.Width;
+			x += sf.Width;
 
-			Size tmpSize = _thumbBottomRightCap.Size;
-			w = (System.Single)r.Width - sf.Width;
-			w = (System.Single)(w - (System.Single)tmpSize.Width);
+			w = r.Width - sf.Width;
+			w = w - _thumbBottomRightCap.Size.Width;
 
 			for (int i = 0; i < (int)w; i++)
 			{
-				rf = new RectangleF((System.Single)i + (System.Single)x,y,1,h);
+				rf = new RectangleF(i + x,y,1,h);
 				g.DrawImage(_thumbFill,rf);
 			}
 
-			sf = (SizeF)_thumbBottomRightCap.Size;
+			sf = _thumbBottomRightCap.Size;
 
-			y = (float)r.Top;
-			w = (System.Single)r.Width;
-			h = (System.Single)r.Height;
+			y = r.Top;
+			w = r.Width;
+			h = r.Height;
 
-			float x2 = (float)((double)(r.Left + r.Width));
+			float x2 = r.Left + r.Width;
 
-			x  = (float)(x2 - (float)sf.Width);
+			x  = x2 - sf.Width;
 
 			if (sf.Height < h)
 			{
-				y = (float)((((double)h - (double)sf.Height) * 0.5) + y);
+				y = (float)((((double)h - sf.Height) * 0.5) + y);
 				h = sf.Height;
 			}
 

@@ -218,19 +218,11 @@ public class BridaTixLabel : Label
 
     public void InitializeCustomComponent()
     {
-        Color color = Color.Transparent;
-        BackColor = color;
-
-        Color foreColor = Color.FromArgb(175, 175, 175);
-        ForeColor = foreColor;
-
+        BackColor = Color.Transparent;
+        ForeColor = Color.FromArgb(175, 175, 175);
         HasShadow = true;
-
-        Color shadowColor = Color.Black;
-        ShadowColor = shadowColor;
-
-        Size shadowOffset = new Size(2, 2);
-        ShadowOffset = shadowOffset;
+        ShadowColor = Color.Black;
+        ShadowOffset = new Size(2, 2);
     }
     #endregion
     #endregion

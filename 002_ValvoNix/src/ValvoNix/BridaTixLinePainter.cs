@@ -15,10 +15,6 @@ namespace ValvoNix {
          Use this signature to draw 
       */
       public override void draw(object sender, PaintEventArgs e) {
-        Rectangle rect = ((Control) sender).ClientRectangle;
-        rect.Width = rect.Width - 1;   // We do our size decrement because the inflated stuff isn’t working out for us...
-        rect.Height = rect.Height - 1;
-        
         Pen framingPen = new Pen(PainterColor);
         e.Graphics.DrawLine(framingPen, _startPoint, _endPoint);      
         framingPen.Dispose();

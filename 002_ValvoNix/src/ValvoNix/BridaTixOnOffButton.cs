@@ -94,7 +94,6 @@ namespace ValvoNix {
         knobRect.X = knobRect.X + 11;
       }
 
-      Rectangle bitmapRect = new Rectangle(0, 0, 10, 12);
       knobRect.Width = 10;
       knobRect.Height = 12;
       e.Graphics.DrawImage(_knobImage, knobRect, 0, 0, _knobImage.Width, _knobImage.Height, GraphicsUnit.Pixel);
@@ -143,12 +142,12 @@ namespace ValvoNix {
       Point point1;
       Point point2;
       
-      // Phase 1:  Clear the background
+      // Clear the background
       Color backgroundColor = Color.FromArgb(47, 47, 47);
       using (SolidBrush brush = new SolidBrush(backgroundColor))
         e.Graphics.FillRectangle(brush, ClientRectangle);
     
-      // Phase 2:  Create the checkbox container ...
+      // Create the checkbox container ...
       RectangleF rectF = new RectangleF(0, 0, 21, 14);
       Rectangle clientRect = ClientRectangle;
       float halfVerticalDifference = (clientRect.Height - rectF.Height) * 0.5f;
@@ -204,9 +203,7 @@ namespace ValvoNix {
       if (!Enabled) {
         base.OnMouseUp(e);
       } else {
-        Point point = e.Location;
-        Rectangle rect = ClientRectangle;
-        if (rect.Contains(point)) {
+        if (ClientRectangle.Contains(e.Location)) {
           base.Checked = !base.Checked;
         }	
         Selected = false;
@@ -217,14 +214,12 @@ namespace ValvoNix {
 
   private void makeKnobImage() {
     Rectangle rect = new Rectangle(0, 0, 10, 12);
-    Rectangle rect2 = rect;
     _knobImage = new Bitmap(10, 12);
     Graphics graphics = Graphics.FromImage(_knobImage);
     Color color;
     Color color2;
     Color color3;
     Color color4;
-    rect = rect2;
     rect.Height = 6;
     rect.Width = rect.Width - 1;
     Rectangle rect3 = rect;

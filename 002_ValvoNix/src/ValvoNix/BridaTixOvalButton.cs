@@ -28,16 +28,13 @@ namespace ValvoNix
             {
                 // remove source button
                 // add this button
-                System.Windows.Forms.Control control = moldFrom.Parent as System.Windows.Forms.Control;
+                System.Windows.Forms.Control control = moldFrom.Parent;
                 control.Controls.Remove(moldFrom);
                 control.Controls.Add(this);
 
                 // mold properties
-                Point p = moldFrom.Location;
-                this.Location = p;
-
-                Size newSize = moldFrom.Size;
-                this.Size = newSize;
+                this.Location = moldFrom.Location;
+                this.Size = moldFrom.Size;
 
                 this.Text = moldFrom.Text;
                 this.TabIndex = moldFrom.TabIndex;
@@ -139,8 +136,7 @@ namespace ValvoNix
         /// Remove Resources
         private void DisposeComponents()
         {
-            System.ComponentModel.Container ownComponents = components;
-            if (ownComponents != null) ownComponents.Dispose();
+            if (components != null) components.Dispose();
         }
 
         /// <summary>
@@ -213,9 +209,9 @@ namespace ValvoNix
                 thisString = _altText;
             else
                 thisString = this.Text;
-            e.Graphics.DrawString(thisString, this.Font, shadowBrush, (RectangleF)rect, sf);
+            e.Graphics.DrawString(thisString, this.Font, shadowBrush, rect, sf);
 
-            RectangleF rectf = (RectangleF)this.ClientRectangle;
+            RectangleF rectf = this.ClientRectangle;
             e.Graphics.DrawString(thisString, this.Font, textBrush, rectf, sf);
             textBrush.Dispose();
             shadowBrush.Dispose();
@@ -263,8 +259,7 @@ namespace ValvoNix
         {
             if (_toggle)
             {
-                int value = _value == 0 ? 1 : 0;
-                _value = value;
+                _value = _value == 0 ? 1 : 0;
             }
             base.OnMouseUp(mevent);
         }

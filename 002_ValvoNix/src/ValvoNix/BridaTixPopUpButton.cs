@@ -40,7 +40,6 @@ namespace ValvoNix
 
                 // get resource image manager
                 Assembly oneAssembly = Assembly.GetExecutingAssembly();
-                String manifestName = oneAssembly.GetName().Name;
                 ResourceManager rm = new ResourceManager("ValvoNix.BridaTixPopUpButton",
                     oneAssembly);
                 _arrowImage = (Image)rm.GetObject("BridaTixPopupArrowDownDark");
@@ -204,7 +203,7 @@ namespace ValvoNix
             get
             {
                 if (Count > 0)
-                    return (object)ContextMenu.MenuItems[_currentIndex];
+                    return ContextMenu.MenuItems[_currentIndex];
                 else
                     return null;
             }
@@ -244,8 +243,7 @@ namespace ValvoNix
         /// </summary>
         private void DisposeComponents()
         {
-            System.ComponentModel.Container ownComponents = components;
-            if (ownComponents != null) ownComponents.Dispose();
+            if (components != null) components.Dispose();
         }
 
         private void InitializeComponent()
@@ -257,8 +255,7 @@ namespace ValvoNix
         /// </summary>
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            Point p = new Point(1, 1);
-            ContextMenu.Show(this, p);
+            ContextMenu.Show(this, new Point(1, 1));
         }
 
         protected override void OnMouseClick(MouseEventArgs e)
@@ -288,7 +285,7 @@ namespace ValvoNix
             sf.FormatFlags = StringFormatFlags.NoWrap;
 
             // get text rect
-            SizeF size = (SizeF)this.ClientRectangle.Size;
+            SizeF size = this.ClientRectangle.Size;
             if (str != null)
                 size = e.Graphics.MeasureString(str, this.Font, size, sf);
             Rectangle textRect = new Rectangle(ClientRectangle.X, ClientRectangle.Y,
@@ -321,19 +318,19 @@ namespace ValvoNix
                     textRect.Y++;
                     using (SolidBrush brush = new SolidBrush(foreColor))
                         e.Graphics.DrawString(str, this.Font, brush,
-                            (RectangleF)textRect, sf);
+                            textRect, sf);
 
                     textRect.X--;
                     textRect.Y--;
                     e.Graphics.DrawString(str, this.Font, textBrush,
-                        (RectangleF)textRect, sf);
+                        textRect, sf);
                 }
                 else
                 {
                     Color foreColor = Color.FromArgb(36, 36, 36);
                     using (SolidBrush brush = new SolidBrush(foreColor))
                         e.Graphics.DrawString(str, this.Font, brush,
-                            (RectangleF)textRect, sf);
+                            textRect, sf);
                 }
             }
             textBrush.Dispose();

@@ -28,16 +28,13 @@ namespace ValvoNix
             {
                 // remove source button
                 // add this button
-                Control control = moldFrom.Parent as Control;
+                Control control = moldFrom.Parent;
                 control.Controls.Remove(moldFrom);
                 control.Controls.Add(this);
 
                 // mold properties
-                Point p = moldFrom.Location;
-                this.Location = p;
-
-                Size newSize = moldFrom.Size;
-                this.Size = newSize;
+                this.Location = moldFrom.Location;
+                this.Size = moldFrom.Size;
 
                 this.Anchor = moldFrom.Anchor;
                 this.Name = moldFrom.Name;
@@ -114,8 +111,7 @@ namespace ValvoNix
         /// </summary>
         private void DisposeComponents()
         {
-            System.ComponentModel.Container ownComponents = components;
-            if (ownComponents != null) ownComponents.Dispose();
+            if (components != null) components.Dispose();
         }
 
         private void InitializeComponent()
@@ -145,7 +141,6 @@ namespace ValvoNix
 
             // get resources
             Assembly oneAssembly = Assembly.GetExecutingAssembly();
-            String manifestName = oneAssembly.GetName().Name;
             ResourceManager rm =
                         new ResourceManager("ValvoNix.BridaTixRadioButton",
                                             oneAssembly);

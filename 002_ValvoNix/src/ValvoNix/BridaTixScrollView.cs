@@ -130,7 +130,7 @@ namespace ValvoNix
 			set
 			{
 				Control oldView = _contentView;
-				if((object)value != (object)oldView)
+				if(value != oldView)
 				{
 					if(oldView != null)
 					{
@@ -203,7 +203,7 @@ namespace ValvoNix
 				Control childControl = controls[i];
 
 				// Don't move the scroll bar(s)
-				if ((object)childControl == (object)_vScrollBar)
+				if (childControl == _vScrollBar)
 					continue;
 
 				loc = childControl.Location;
@@ -219,7 +219,7 @@ namespace ValvoNix
 
 		private void contentSizeChanged(object sender, EventArgs e)
 		{
-			if(sender == (object)_contentView)
+			if(sender == _contentView)
 				adjustScrollbars();
 		}
 

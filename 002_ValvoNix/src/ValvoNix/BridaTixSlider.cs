@@ -162,7 +162,7 @@ namespace ValvoNix
             get { return (int)_value; }
             set
             {
-                float actual_value = (float)value;
+                float actual_value = value;
                 if (_value != actual_value)
                 {
                     if (actual_value < _minimum)
@@ -171,7 +171,7 @@ namespace ValvoNix
                         _value = _maximum;
                     else
                         _value = actual_value;
-                    OnValueChanged((double)this._value);
+                    OnValueChanged(this._value);
                     Invalidate();
                 }
             }
@@ -186,20 +186,20 @@ namespace ValvoNix
             get { return (int)_minimum; }
             set
             {
-                float actual_value = (float)value;
+                float actual_value = value;
                 _minimum = actual_value;
                 if (_minimum > _maximum)
                 {
                     _maximum = actual_value;
-                    OnMaximumChanged((double)actual_value);
+                    OnMaximumChanged(actual_value);
                 }
                 if (_minimum > _value)
                 {
                     _value = _minimum;
-                    OnValueChanged((double)this._value);
+                    OnValueChanged(this._value);
                 }
                 Invalidate();
-                OnMinimumChanged((double)this._minimum);
+                OnMinimumChanged(this._minimum);
             }
         }
  
@@ -212,20 +212,20 @@ namespace ValvoNix
             get { return (int)_maximum; }
             set
             {
-                float actual_value = (float)value;
+                float actual_value = value;
                 _maximum = actual_value;
                 if (_maximum < _value)
                 {
                     _value = actual_value;
-                    OnValueChanged((double)this._value);
+                    OnValueChanged(this._value);
                 }
                 if (_maximum < _minimum)
                 {
                     _minimum = actual_value;
-                    OnMinimumChanged((double)_minimum);
+                    OnMinimumChanged(_minimum);
                 }
                 Invalidate();
-                OnMaximumChanged((double)this._maximum);
+                OnMaximumChanged(this._maximum);
             }
         }
         /// <summary>
@@ -286,8 +286,7 @@ namespace ValvoNix
         {
             if(_value < _maximum)
             {
-                float newValue = (value + _value);
-                _value = newValue;
+                _value = value + _value;
                 if (_value > _maximum)
                 {
                     _value = _maximum;
@@ -297,7 +296,7 @@ namespace ValvoNix
             {
                 _value = _maximum;
             }
-            OnValueChanged((double)this._value);
+            OnValueChanged(this._value);
             Invalidate();
         }
  
@@ -309,8 +308,7 @@ namespace ValvoNix
         {
             if(_value > _minimum)
             {
-                float newValue = _value - value;
-                _value = newValue;
+                _value = _value - value;
                 if (_value < _minimum)
                 {
                     _value = _minimum;
@@ -320,7 +318,7 @@ namespace ValvoNix
             {
                 _value = _minimum;
             }
-            OnValueChanged((double)this._value);
+            OnValueChanged(this._value);
             Invalidate();
         }
  
@@ -333,13 +331,13 @@ namespace ValvoNix
         {
             float actual_value;
             float old_value = _value;
-            actual_value = (float)minValue;
+            actual_value = minValue;
             _minimum = actual_value;
             if (_minimum > _value)
             {
                 _value = actual_value;
             }
-            actual_value = (float)maxValue;
+            actual_value = maxValue;
             _maximum = actual_value;
             if (_maximum < _value)
             {
@@ -351,9 +349,9 @@ namespace ValvoNix
             }
             Invalidate();
             if (old_value != _value)
-                OnValueChanged((double)this._value);
-            OnMinimumChanged((double)_minimum);
-            OnMaximumChanged((double)_maximum);
+                OnValueChanged(this._value);
+            OnMinimumChanged(_minimum);
+            OnMaximumChanged(_maximum);
         }
         
         public event EventHandler Scroll;
@@ -388,7 +386,6 @@ namespace ValvoNix
                 // fetch the images from the .resources file (which
                 // is embedded in the assembly)
                 Assembly myAssembly = Assembly.GetExecutingAssembly();
-                String assemName = myAssembly.GetName().Name;
                 string resNameWithoutExtension = "ValvoNix.BridaTixSlider";
                 System.Resources.ResourceManager resources = new System.Resources.ResourceManager( resNameWithoutExtension, myAssembly);
                 _slotLeftCap  = (System.Drawing.Image)resources.GetObject( "LightSliderSlotLeftCap" );
@@ -569,8 +566,8 @@ namespace ValvoNix
             }
             
             // Calculate the location for the knob.
-            SizeF knob = (System.Drawing.SizeF)_knob.Size;
-            float min = (float)(_minimum);
+            SizeF knob = _knob.Size;
+            float min = _minimum;
             float knobX = ((_value-min)/(_maximum-min)*width+x);
             if (knobX > width+x-knob.Width*0.5)
             {
@@ -578,7 +575,7 @@ namespace ValvoNix
             }
             else if (knobX > knob.Width*0.5+x)
             {
-                x = (float)knobX-knob.Width*0.5f;
+                x = knobX-knob.Width*0.5f;
             }
             System.Drawing.RectangleF rect = new System.Drawing.RectangleF(x, y, knob.Width, height);
             
@@ -608,11 +605,10 @@ namespace ValvoNix
             if(!DesignMode)
             {
                 float result = 0f;
-                PointF mousePos = new PointF();
                 
                 // Get the knob and control rectangles to work with.
                 RectangleF knob = KnobRect;
-                mousePos = new System.Drawing.PointF(e.X, e.Y);
+                PointF mousePos = new System.Drawing.PointF(e.X, e.Y);
                 if (knob.Contains(mousePos))
                 {
                     // The user has clicked on the knob, so lets see if we can
@@ -621,7 +617,7 @@ namespace ValvoNix
                     {
                         _leftButtonDown = true;
                         this.Capture = true;
-                        _mouseStartPos = (float)(mousePos.X-knob.X);
+                        _mouseStartPos = mousePos.X-knob.X;
                     }
                 }
                 else
@@ -644,12 +640,12 @@ namespace ValvoNix
                     
                     // Compute how much changed, if anything.
                     float old_value = _value;
-                    _value = (float)(_minimum + result);
+                    _value = _minimum + result;
                     Refresh();
                     if (old_value != _value)
                     {
                         OnScroll();
-                        OnValueChanged((double)this._value);
+                        OnValueChanged(this._value);
                     }
                 }
                 base.OnMouseDown(e);
@@ -671,11 +667,10 @@ namespace ValvoNix
             if(!DesignMode)
             {
                 float result = 0;
-                PointF mousePos = new PointF();
                 
                 // Get the rectangle containing the knob.
                 RectangleF knob = KnobRect;
-                mousePos = new System.Drawing.PointF(e.X, e.Y);
+                PointF mousePos = new System.Drawing.PointF(e.X, e.Y);
                 
                 // If the left mouse button is being held down, while we only want to change the value
                 // if the mouse was the one to actually change a position, the checking is to lengthy and the
@@ -707,12 +702,12 @@ namespace ValvoNix
                     {
                         // Calculate and display the new position.
                         float old_value = _value;
-                        _value = (float)(_minimum + result);
+                        _value = _minimum + result;
                         this.Refresh();
                         if (old_value != _value)
                         {
                             OnScroll();
-                            OnValueChanged((double)this._value);
+                            OnValueChanged(this._value);
                         }
                     }
                 }
@@ -728,7 +723,6 @@ namespace ValvoNix
         {
             get
             {
-                System.Drawing.RectangleF returnValue = new System.Drawing.RectangleF();
                 float x, y, width, height;
  
                 y = ClientRectangle.Top;
@@ -743,8 +737,8 @@ namespace ValvoNix
                     height = _knob.Size.Height;
                 }
                 
-                SizeF knob = (System.Drawing.SizeF)_knob.Size;
-                float min = (float)(_minimum);
+                SizeF knob = _knob.Size;
+                float min = _minimum;
                 
                 float knobX = ((_value-min)/(_maximum-min)*width+x);
                 if (knobX > width+x-knob.Width*0.5)
@@ -753,12 +747,10 @@ namespace ValvoNix
                 }
                 else if (knobX > knob.Width*0.5+x)
                 {
-                    x = (float)knobX-knob.Width*0.5f;
+                    x = knobX-knob.Width*0.5f;
                 }
                 
-                System.Drawing.RectangleF rect = new System.Drawing.RectangleF(x, y, knob.Width, height);
-                returnValue = rect;
-                return returnValue;
+                return new System.Drawing.RectangleF(x, y, knob.Width, height);
             }
         }
         #endregion

@@ -286,7 +286,6 @@ namespace ValvoNix
 		{
 			ResourceManager resManager;
 			Assembly currentAssembly = Assembly.GetExecutingAssembly();
-			string result = currentAssembly.GetName().Name;
 			resManager = new ResourceManager("ValvoNix.BridaTixVScrollBar",currentAssembly);
 			_thumbTopLeftCap = (Image)resManager.GetObject("ScrollerThumbVTopCap");
 			_thumbFill = (Image)resManager.GetObject("ScrollerThumbVFill");
@@ -297,9 +296,7 @@ namespace ValvoNix
 		{
 			get
 			{
-				Rectangle topRect = Rectangle.Empty;
-
-				return topRect;
+				return Rectangle.Empty;
 			}
 		}
 
@@ -307,9 +304,7 @@ namespace ValvoNix
 		{
 			get
 			{
-				Rectangle bottomRect = Rectangle.Empty;
-
-				return bottomRect;
+				return Rectangle.Empty;
 			}
 		}
 
@@ -317,10 +312,9 @@ namespace ValvoNix
 		{
 			get
 			{
-				Rectangle topRect,cRect;
+				Rectangle topRect;
 				int thumbPos,slot;
 
-				cRect = ClientRectangle;
 				slot = this.Width - 4;
 				thumbPos = _thumbPosition;
 
@@ -365,7 +359,7 @@ namespace ValvoNix
 				thisThumbSize = (this.Height - 2) / (numThumbs + 1);
 				lastThumbSize = (this.Height - 2) / (numThumbs + 2);
 
-				thumbHeight = thisThumbSize - (int)(((float)lineRemainder / (float)pSize) * (float)lastThumbSize);
+				thumbHeight = thisThumbSize - (int)(((float)lineRemainder / pSize) * lastThumbSize);
 
 				if(_maximum == _minimum)
 				{
@@ -390,8 +384,7 @@ namespace ValvoNix
 		{
 			get
 			{
-				Rectangle thumbBarRect = new Rectangle(1,1,Width-2,Height-2);
-				return thumbBarRect;
+				return new Rectangle(1,1,Width-2,Height-2);
 			}
 		}
 
@@ -478,7 +471,7 @@ namespace ValvoNix
 			SizeF size = _thumbTopLeftCap.Size;
 			if(size.Width < w)
 			{
-				x += (float)((w-size.Width)*0.5f);
+				x += (w-size.Width)*0.5f;
 				w = size.Width;
 			}
 			h = size.Height;
@@ -487,7 +480,7 @@ namespace ValvoNix
 
 			y += size.Height;
 			size = _thumbBottomRightCap.Size;
-			h = r.Height-h-(float)size.Height;
+			h = r.Height-h-size.Height;
 			int i;
 			for(i=0;i<(int)h;i++)
 			{
@@ -504,7 +497,7 @@ namespace ValvoNix
 			h = r.Height;
 			if(size.Width < w)
 			{
-				x += (float)((w-size.Width)*0.5f);
+				x += (w-size.Width)*0.5f;
 				w = size.Width;
 			}
 			h = size.Height;
