@@ -117,8 +117,8 @@ namespace ValvoNix {
 
     
     /**
-      Returns a the appropriate OneCollapsibleView object indexed 
-      by the display position (where index 0 is the top OneCollapsibleView)
+      Returns a the appropriate BridaTixCollapsibleView object indexed 
+      by the display position (where index 0 is the top BridaTixCollapsibleView)
     */
     public Panel collapsibleViewAtIndex(int index) {
         if (index >= 0 && index <= numberOfPanes - 1) {
@@ -128,7 +128,7 @@ namespace ValvoNix {
     }
 
     /**
-      Returns a the first appropriate OneCollapsibleView object indexed 
+      Returns a the first appropriate BridaTixCollapsibleView object indexed 
       by name
     */
     public Panel collapsibleViewWithName(string inName) {
